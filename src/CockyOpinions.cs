@@ -1,0 +1,28 @@
+using UnityEngine;
+using System;
+using System.Linq;
+
+
+public class CockyOpinions {
+
+    string[] texts;
+
+    public CockyOpinions(string path) {
+        var a = Resources.Load<TextAsset>(path);
+        if(a == null) {
+            // A missing resource fails at construction rather than when a text is picked.
+            throw new Exception("Text Not Found.: " + path);
+        }
+
+        // Each line is one entry and blank lines are dropped. "@" inside a line becomes a line
+        // break, and a trailing "\r" from CRLF files is kept.
+        texts = a.text.Split(new string[]{"\n"}, StringSplitOptions.RemoveEmptyEntries).Select(s => s.Replace("@", "\n")).ToArray();
+    }
+
+    public string SelectRandom() {
+        // The upper bound of Range is exclusive. The text needs at least one line, or indexing
+        // throws.
+        int n = UnityEngine.Random.Range(0, texts.Length);
+        return texts[n];
+    }
+}

@@ -1,0 +1,25 @@
+using UnityEngine;
+using System.IO;
+
+public class VoiceMetadata : Metadata
+{
+    public string type;
+    public string audioFilePath;
+
+    /// <summary>
+    /// Example: type "staff_common" and name "Glad1" give "VOICE_STAFF_COMMON_GLAD1".
+    /// </summary>
+    string textKey { get { return "VOICE_" + type.ToUpper() + "_" + name.ToUpper(); } }
+    public string text { get { return Localization.Get(textKey); } }
+
+    public bool hasAudio { get { return !string.IsNullOrEmpty(audioFilePath); } }
+
+    public AudioClip LoadAudio()
+    {
+        var audioClip = Resources.Load<AudioClip>(audioFilePath);
+        // The exception is created but not thrown, so a missing clip returns null.
+        if (audioClip == null)
+            new FileNotFoundException("Not Found: " + audioFilePath);
+        return audioClip;
+    }
+}
