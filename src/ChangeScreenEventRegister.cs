@@ -52,7 +52,7 @@ public class ChangeScreenEventRegister : MonoBehaviour {
             // ignore
         }
         else {
-            _interstitialCountItem.Up();
+            _interstitialCountItem.Up(1);
             // The ad is shown on every Nth counted change, with N set by
             // showChangeScreenInterstitialCountPer. The counter then returns to 0. For example, if
             // N is 5, the ad shows on the 5th change.

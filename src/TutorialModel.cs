@@ -9,6 +9,17 @@ using UnityEngine;
 /// </summary>
 public class TutorialModel : MonoBehaviour, IModel
 {
+	/// <summary>
+	/// Step numbers that other code compares current against.
+	/// </summary>
+	public static class Steps
+	{
+		/// <summary>
+		/// Past this step (the defeat-enemy phase, id 20), a level-up may ask for a review.
+		/// </summary>
+		public const int Levelup20 = 20;
+	}
+	
 	[SerializeField]
 	int _current;
 	

@@ -1,0 +1,3 @@
+namespace DebugGUI {
+	public delegate void ButtonCallback();
+}
