@@ -45,7 +45,7 @@ public static class Program
 			return "";
 		case "tap":
 			UICamera.Tap(new Vector2(float.Parse(words[1]), float.Parse(words[2])));
-			Engine.Frame();
+			Touch();
 			return "";
 		case "click":
 			var target = Find(rest);
@@ -53,7 +53,7 @@ public static class Program
 				return "no object " + rest + "\n";
 			}
 			UICamera.Click(target);
-			Engine.Frame();
+			Touch();
 			return "";
 		case "key":
 			Input.PressKey(KeyCode.Escape);
@@ -84,6 +84,17 @@ public static class Program
 			return "";
 		}
 		return "unknown command: " + words[0] + "\n";
+	}
+
+	/// <summary>
+	/// The touch as the engine's input sees it: down for a frame, then up.
+	/// </summary>
+	static void Touch ()
+	{
+		Input.SetMouseButton(0, true);
+		Engine.Frame();
+		Input.SetMouseButton(0, false);
+		Engine.Frame();
 	}
 
 	/// <summary>
@@ -125,6 +136,14 @@ public static class Program
 		var sprite = t.GetComponent<UISprite>();
 		if (sprite != null) {
 			text.Append(" [").Append(sprite.spriteName).Append(']');
+		}
+		var texture = t.GetComponent<UITexture>();
+		if (texture != null && texture.mainTexture != null) {
+			text.Append(" <").Append(texture.mainTexture.name).Append('>');
+		}
+		var widget = t.GetComponent<UIWidget>();
+		if (widget != null && widget.color != Color.white) {
+			text.Append(' ').Append(widget.color);
 		}
 		text.Append('\n');
 		foreach (Transform child in t) {

@@ -83,6 +83,8 @@ public static class Scene
 			new AdMobInterstitials.Unit { name = "Common Interstitial", adUnitId = "admob-common-interstitial" },
 		};
 		Linked<Tapjoys>("Tapjoys", t);
+		// Initializes Unity Ads, VideoAdDialog's second video network.
+		Add<UnityAdsNetwork>("Unity Ads Network", t).androidSettings = new UnityAdsNetwork.Settings { gameId = "local-unity-ads-game-id" };
 
 		// StoryManager hides the Zucks banners: back to the default state, which shows none.
 		var zucks = Linked<ZucksBanners>("Zucks Banners", t);
@@ -118,7 +120,6 @@ public static class Scene
 	static GameObject UI ()
 	{
 		var root = Off("UIRoot", null, typeof(UIRoot), typeof(UIPanel));
-		root.transform.localScale = Vector3.one * uiScale;
 		var t = root.transform;
 
 		var camera = Go("Camera", t, typeof(Camera), typeof(UICamera));
@@ -137,9 +138,13 @@ public static class Scene
 		gomiBox.bodySprite = body.AddComponent<UISprite>();
 		body.AddComponent<PositionToDepth>();
 		Box(body, 120f, 160f);
+		// A tap on the bin empties it.
+		var clean = body.AddComponent<TouchReporter>();
+		clean.target = gomiBox;
+		clean.clickMethod = "Clean";
 		gomiBox.bodySwingAnimator = body.AddComponent<SwingAnimator>();
 		gomiBox.cleanParticular = Add<NGUIParticular>("Clean Particular", gomiBox.transform);
-		gomiBox.cleanParticular.particle = Resources.Load<GameObject>("Effects/Clean Particle");
+		gomiBox.cleanParticular.particle = Resources.Load<GameObject>("Effects Clean Particular");
 
 		var effects = Go("Screen Effect Layer", t, typeof(UIPanel)).transform;
 		var dark = Linked<ScreenDarkChangeEffect>("Screen Dark Change Effect", effects);
@@ -162,6 +167,8 @@ public static class Scene
 		blocker.blocker = Go("Blocker", blocker.transform);
 		blocker.blocker.AddComponent<UISprite>().depth = 10000;
 		Box(blocker.blocker, 640f, 960f);
+		// Scaled once its children are in, so that they keep a local scale of 1, as in the scene.
+		root.transform.localScale = Vector3.one * uiScale;
 		return root;
 	}
 

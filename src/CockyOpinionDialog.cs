@@ -6,7 +6,7 @@ using UnityEngine;
 /// </summary>
 public class CockyOpinionDialog : AppDialog {
 	public UILabel bodyLabel;
-	public string textPath = "Text/Cocky Opinions";
+	public string textPath = "Home/Cocky Opinions";
 
 	public event Action onClose = delegate {};
 

@@ -47,7 +47,7 @@ public static class Constants
 
 	public static class Enemy
 	{
-		public const int rarityMax = 5;
+		public const int rarityMax = 3;
 		public const int maxPerWave = 10;
 		/// <summary>
 		/// Seconds between spawns while on the field, and per enemy for time away.
@@ -61,7 +61,7 @@ public static class Constants
 		/// A boosted wave ends with boostEnemyRarityAndOverAssuranceCount enemies of at least this
 		/// rarity.
 		/// </summary>
-		public const int boostEnemyRarityAndOverAssurance = 3;
+		public const int boostEnemyRarityAndOverAssurance = 2;
 		public const int boostEnemyRarityAndOverAssuranceCount = 1;
 
 		/// <summary>

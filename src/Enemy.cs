@@ -68,6 +68,7 @@ public class Enemy : Character, IAnimatable {
     stateManager.stateChanged += OnStateChanged;
 
     _shadow = CreateShadow();
+    messageTimer.StartCount("appeal_trigger", Constants.Enemy.appealInterval);
   }
 
   void Update () {

@@ -44,12 +44,10 @@ public class FieldItems : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// Adds the item to the live list and also persists its cache. Callers that also call list.Add
-	/// end up with the item in the list twice.
+	/// Persists the item's cache; the New* methods put the item in the live list.
 	/// </summary>
 	public void AddFieldItemCache(FieldItem item)
 	{
-		list.Add(item);
 		_cacheModel.AddCache<FieldItemCache>(FIELD_ITEM_CACHE_KEY, item.cache);
 	}
 	

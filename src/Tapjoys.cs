@@ -25,7 +25,8 @@ public class Tapjoys : MonoBehaviour {
 		if (args.type != WebSetting.type.ad) {
 			return;
 		}
-		if (args.active == false) {
+		// Connected once: a later (cached) ad answer asked by another object doesn't connect again.
+		if (args.active == false || isActive) {
 			return;
 		}
 		TapjoyStart();

@@ -6,7 +6,7 @@ public class ZucksBanners : MonoBehaviour {
 	private StateManager _stateManager;
 
 	public GameObject Show(string name) {
-		return null;
+		return _stateManager.ChangeState(name, null);
 	}
 
 	/// <summary>

@@ -18,10 +18,31 @@ public abstract class GameTest : IDisposable
 		Environment.SetEnvironmentVariable("GAME_DATA_PATH", save);
 	}
 
+	/// <summary>
+	/// What the game logged since the last start.
+	/// </summary>
+	protected StringWriter log = new StringWriter();
+
 	protected void Start ()
 	{
 		Engine.Reset();
+		log = new StringWriter();
+		Console.SetOut(log);
 		Scene.Build();
+	}
+
+	/// <summary>
+	/// Starts a save whose tutorial is done, as the debug panel's "Skip Tutorial" leaves it, and
+	/// runs until Home is on.
+	/// </summary>
+	protected void StartAfterTutorial ()
+	{
+		Start();
+		Run("step 3");
+		Get<TutorialManager>().Complete();
+		Models.Save();
+		Restart();
+		Run("step 3", "wait 2");
 	}
 
 	/// <summary>

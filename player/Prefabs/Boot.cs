@@ -27,11 +27,6 @@ public static partial class Prefabs
 	public static void Register ()
 	{
 		Build.Prefab("Menu", Menu);
-		Build.Prefab("Screens/Home", ScreenHome);
-		Build.Prefab("Screens/Story", ScreenStory);
-		Build.Prefab("Screens/Collection", ScreenCollection);
-		Build.Prefab("Screens/Collection Detail", ScreenCollectionDetail);
-		Build.Prefab("Screens/Shop", ScreenShop);
 		Build.Prefab("Screens/Prologue", ScreenPrologue);
 		Build.Prefab("Screens/Epilogue", ScreenEpilogue);
 		foreach (var name in effects) {
@@ -40,7 +35,6 @@ public static partial class Prefabs
 		foreach (var name in loops) {
 			Build.Prefab("Audio/" + name, () => Sound(name, true));
 		}
-		Build.Prefab("Effects/Clean Particle", () => Build.Add<UISprite>("Clean Particle").gameObject);
 		RegisterCharacterAtlases();
 
 		RegisterHome();
@@ -48,6 +42,10 @@ public static partial class Prefabs
 		RegisterCollection();
 		RegisterShop();
 		RegisterTutorial();
+		RegisterEnemies();
+		RegisterFieldItems();
+		RegisterServices();
+		RegisterDebug();
 	}
 
 	// Each later issue's own prefabs (fields, characters, dialogs, effects...), in its own file.
@@ -56,6 +54,10 @@ public static partial class Prefabs
 	static partial void RegisterCollection ();
 	static partial void RegisterShop ();
 	static partial void RegisterTutorial ();
+	static partial void RegisterEnemies ();
+	static partial void RegisterFieldItems ();
+	static partial void RegisterServices ();
+	static partial void RegisterDebug ();
 
 	/// <summary>
 	/// The menu BootScreen puts under UIRoot: a button per screen, which on its own screen turns
@@ -87,31 +89,6 @@ public static partial class Prefabs
 	// The screens: placeholders that can be entered. Each screen's own issue takes its method over
 	// in its own file (Prefabs/Home.cs, Story.cs, Collection.cs, Shop.cs, Tutorial.cs) and removes
 	// it from here. (Named Screen<Name>, not <Name>Screen, so they don't hide the game's classes.)
-
-	static GameObject ScreenHome ()
-	{
-		return Placeholder("Home");
-	}
-
-	static GameObject ScreenStory ()
-	{
-		return Placeholder("Story");
-	}
-
-	static GameObject ScreenCollection ()
-	{
-		return Placeholder("Collection");
-	}
-
-	static GameObject ScreenCollectionDetail ()
-	{
-		return Placeholder("Collection Detail");
-	}
-
-	static GameObject ScreenShop ()
-	{
-		return Placeholder("Shop");
-	}
 
 	/// <summary>
 	/// The tutorial's first phase finds PrologueScreen on it and waits for its onFinish: the title

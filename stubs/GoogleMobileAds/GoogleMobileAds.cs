@@ -50,7 +50,7 @@ namespace GoogleMobileAds.Api
 		}
 
 		public void LoadAd(AdRequest request) { Debug.Log("GoogleMobileAds InterstitialAd.LoadAd " + _adUnitId + ": no fill"); }
-		public bool IsLoaded() { return false; }
+		public bool IsLoaded() { Debug.Log("GoogleMobileAds InterstitialAd.IsLoaded " + _adUnitId + ": no"); return false; }
 		public void Show() { Debug.Log("GoogleMobileAds InterstitialAd.Show " + _adUnitId + ": not loaded, nothing shown"); }
 		public void Destroy() { Debug.Log("GoogleMobileAds InterstitialAd.Destroy " + _adUnitId); }
 	}

@@ -22,6 +22,8 @@ public class ZucksAdNetworkInterstitial : MonoBehaviour
 	public void ShowInterstitial(string gameObjectName) { Debug.Log("ZucksAdNetworkInterstitial.ShowInterstitial " + MediaId + " for " + gameObjectName + ": no ad"); }
 	public void HideInterstitial() { Debug.Log("ZucksAdNetworkInterstitial.HideInterstitial " + MediaId); }
 
-	// -1: nothing happened (0 shown, 1 tapped, 2 closed never come without an ad)
-	public int InterstitialCallback() { return -1; }
+	// Test hook: the native side's callback code (-1 nothing, 0 shown, 1 tapped, 2 closed). Nothing in the game or the start sets it, so without an ad it stays -1.
+	public int testCallback = -1;
+
+	public int InterstitialCallback() { return testCallback; }
 }
