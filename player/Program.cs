@@ -145,6 +145,11 @@ public static class Program
 		if (widget != null && widget.color != Color.white) {
 			text.Append(' ').Append(widget.color);
 		}
+		// Where a tap reaches it (`tap X Y`), e.g. an enemy walking on the field.
+		var box = t.GetComponent<Collider>();
+		if (box != null && box.enabled) {
+			text.Append(string.Format(System.Globalization.CultureInfo.InvariantCulture, " at {0:0.00} {1:0.00}", box.bounds.center.x, box.bounds.center.y));
+		}
 		text.Append('\n');
 		foreach (Transform child in t) {
 			Show(child, indent + "  ", text);

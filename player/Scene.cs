@@ -34,6 +34,7 @@ public static class Scene
 			Linked<PlayerTracker>(Off("Player Tracker")).gameObject,
 			Off("Local Push Notification", null, typeof(LocalPushNotification)),
 			Off("Version Up Review Request Setting Reset", null, typeof(VersionUpReviewRequestSettingReset)),
+			//Prefabs.DevelopDebugRoot(),
 		};
 		foreach (var root in roots) {
 			root.SetActive(true);
@@ -125,6 +126,15 @@ public static class Scene
 		var camera = Go("Camera", t, typeof(Camera), typeof(UICamera));
 		camera.tag = "MainCamera";
 		Linked<ScreenCapture>(camera).captureCamera = camera.GetComponent<Camera>();
+		// The bottom corners' buttons, beside the menu's: a capture of the screen (Home shows the
+		// picture) and the other apps' link.
+		var capture = Add<UISprite>("Capture Button", t);
+		capture.transform.localPosition = new Vector3(300f, -420f, 0f);
+		Button(capture.gameObject, 40f, 100f, camera.GetComponent<ScreenCapture>(), "Capture");
+		var apps = Add<UISprite>("Other Apps Button", t);
+		apps.transform.localPosition = new Vector3(-300f, -420f, 0f);
+		Box(apps.gameObject, 40f, 100f);
+		apps.gameObject.AddComponent<MivenoAppButton>();
 
 		var screenRoot = Go("Screen Root", t, typeof(StateManager), typeof(ScreenRoot), typeof(ChangeScreenEventRegister));
 		Linked<ScreenRoot>(screenRoot);
@@ -145,6 +155,8 @@ public static class Scene
 		gomiBox.bodySwingAnimator = body.AddComponent<SwingAnimator>();
 		gomiBox.cleanParticular = Add<NGUIParticular>("Clean Particular", gomiBox.transform);
 		gomiBox.cleanParticular.particle = Resources.Load<GameObject>("Effects Clean Particular");
+		gomiBox.cleanParticular.emitParent = gomiBox.transform;
+		gomiBox.cleanParticular.emitPerSecond = 10f;
 
 		var effects = Go("Screen Effect Layer", t, typeof(UIPanel)).transform;
 		var dark = Linked<ScreenDarkChangeEffect>("Screen Dark Change Effect", effects);

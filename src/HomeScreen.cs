@@ -37,6 +37,8 @@ public class HomeScreen : MonoBehaviour, IState
 		Linker.Get<Reviews>().onClose += OnCloseReview;
 		Linker.Get<ScreenCapture>().captureCamera = Camera.mainCamera;
 		Linker.Get<ScreenCapture>().didCapture += DidCapture;
+		Linker.Get<ScreenCapture>().willCapture += WillCapture;
+		Linker.Get<ScreenCapture>().didFail += FailLoadImage;
 		
 		_blocker = Linker.Get<LoadingBlocker>();
 		_screenEffectFront1 = UIPanel.list.Find(p => p.name.StartsWith("Screen Effect Layer +1"));
@@ -70,6 +72,8 @@ public class HomeScreen : MonoBehaviour, IState
 		var screenCap = Linker.Get<ScreenCapture>();
 		if (screenCap) {
 			screenCap.didCapture -= DidCapture;
+			screenCap.willCapture -= WillCapture;
+			screenCap.didFail -= FailLoadImage;
 		}
 		
 		// Undoes any pause or slow motion left by capture, the discovery dialog or Freezer, so the
@@ -438,7 +442,7 @@ public class HomeScreen : MonoBehaviour, IState
 		// the prompt offered it, and givedReward then stops later prompts from offering one.
 		if (args.response == ReviewRequestWindow.UserResponse.Never
 		    || args.response == ReviewRequestWindow.UserResponse.Confirmed) {
-			Models.Get<Reviews>().neverShow = true;
+			Linker.Get<Reviews>().neverShow = true;
 		}
 		if (args.response == ReviewRequestWindow.UserResponse.Confirmed
 		    && args.giveReward) {

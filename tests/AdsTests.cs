@@ -199,8 +199,6 @@ public class AdsTests : GameTest
 				Run("step");
 				Thread.Sleep(10);
 			}
-			Console.Error.WriteLine("DBG t " + DateTime.Now.ToString("ss.fff"));
-			Console.Error.WriteLine("DBG frames " + Time.frameCount + " " + string.Join(",", results));
 			Assert.Equal(WebSettingRequest.Result.True, results["ad"]);
 			Assert.Equal(WebSettingRequest.Result.False, results["review"]);
 			Assert.Equal(WebSettingRequest.Result.Error, results["broken"]);
@@ -210,11 +208,8 @@ public class AdsTests : GameTest
 		}
 		finally {
 			Environment.SetEnvironmentVariable("GAME_WEB_HOST", null);
-			Console.Error.WriteLine("DBG stop " + DateTime.Now.ToString("ss.fff"));
 			server.Stop();
-			Console.Error.WriteLine("DBG stopped " + DateTime.Now.ToString("ss.fff"));
 			serving.Join();
-			Console.Error.WriteLine("DBG joined " + DateTime.Now.ToString("ss.fff"));
 		}
 	}
 }

@@ -11,7 +11,8 @@ public class ShopTests : GameTest
 	const string shop = "UIRoot/Screen Root/Shop/Shop(Clone)";
 
 	// Taps on the three rows' buy buttons (the shop's rows and the popup's head and grid rows sit
-	// at the same places), on the discount button and on the popup's Close.
+	// at the same places), on the discount button and on the popup's Close. A tap runs two frames,
+	// so the billing service's answer to a Buy has come when it ends.
 	static readonly string[] buy = { "tap 0.3125 0.625", "tap 0.3125 0.2083", "tap 0.3125 -0.2083" };
 	const string discount = "tap 0 -0.5833";
 	const string close = "tap 0 -0.625";
@@ -65,7 +66,7 @@ public class ShopTests : GameTest
 	{
 		OpenShop();
 		var boosters = inventory.enemyBooster.count;
-		Run(buy[1], "step 2", buy[0], "step 2");
+		Run(buy[1], buy[0], "step");
 		Assert.Equal(0, inventory.gainExpTicket.count);
 		Assert.Equal(boosters, inventory.enemyBooster.count);
 		Assert.Equal("Active", BuyState(1));
@@ -79,7 +80,7 @@ public class ShopTests : GameTest
 		var boosters = inventory.enemyBooster.count;
 		AndroidInAppPurchaseManager.testPaid = true;
 		try {
-			Run(buy[1], "step");
+			Run(buy[1]);
 			Assert.Equal(1, inventory.gainExpTicket.count);
 			Assert.Equal("Paid", BuyState(1));
 			Assert.Equal("Active", BuyState(2));
@@ -87,7 +88,7 @@ public class ShopTests : GameTest
 			Run("step");
 			Assert.False(owned("gain_exp"));
 			// A booster stays buyable.
-			Run(buy[0], "step 2");
+			Run(buy[0], "step");
 			Assert.Equal(boosters + 4, inventory.enemyBooster.count);
 			Assert.Equal("Active", BuyState(0));
 		}
@@ -108,7 +109,7 @@ public class ShopTests : GameTest
 		var boosters = inventory.enemyBooster.count;
 		AndroidInAppPurchaseManager.testPaid = true;
 		try {
-			Run(discount, buy[0], "step 2", buy[1], "step 2", buy[2], "step 2");
+			Run(discount, buy[0], "step", buy[1], "step", buy[2], "step");
 		}
 		finally {
 			AndroidInAppPurchaseManager.testPaid = false;
@@ -135,7 +136,7 @@ public class ShopTests : GameTest
 		File.Copy(data, data + ".before");
 		AndroidInAppPurchaseManager.testPaid = true;
 		try {
-			Run(buy[0], "step");
+			Run(buy[0]);
 		}
 		finally {
 			AndroidInAppPurchaseManager.testPaid = false;

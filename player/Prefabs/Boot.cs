@@ -3,7 +3,7 @@ using UnityEngine;
 
 /// <summary>
 /// The prefabs the code loads by Resources path, each the plainest tree its lookups need. This
-/// file holds the start's: the menu, the screens (placeholders until their own issues), the sounds.
+/// file holds the start's: the menu, the sounds, the characters' atlases.
 /// Later issues add their prefabs in their own files (Prefabs/Home.cs, Story.cs...) as parts of
 /// this class, through the Register hooks below.
 /// </summary>
@@ -27,8 +27,6 @@ public static partial class Prefabs
 	public static void Register ()
 	{
 		Build.Prefab("Menu", Menu);
-		Build.Prefab("Screens/Prologue", ScreenPrologue);
-		Build.Prefab("Screens/Epilogue", ScreenEpilogue);
 		foreach (var name in effects) {
 			Build.Prefab("Audio/" + name, () => Sound(name, false));
 		}
@@ -84,38 +82,6 @@ public static partial class Prefabs
 			label.AddComponent<UILocalize>().key = "Screen Title " + to;
 		}
 		return menu;
-	}
-
-	// The screens: placeholders that can be entered. Each screen's own issue takes its method over
-	// in its own file (Prefabs/Home.cs, Story.cs, Collection.cs, Shop.cs, Tutorial.cs) and removes
-	// it from here. (Named Screen<Name>, not <Name>Screen, so they don't hide the game's classes.)
-
-	/// <summary>
-	/// The tutorial's first phase finds PrologueScreen on it and waits for its onFinish: the title
-	/// types itself out, then Close finishes.
-	/// </summary>
-	static GameObject ScreenPrologue ()
-	{
-		var screen = Placeholder("Prologue");
-		var prologue = screen.AddComponent<PrologueScreen>();
-		prologue.labelTypewriter = screen.transform.Find("Title").gameObject.AddComponent<LabelTypewriter>();
-		prologue.labelTypewriter.label = prologue.labelTypewriter.GetComponent<UILabel>();
-		var close = Build.Go("Close", screen.transform);
-		close.transform.localPosition = new Vector3(0f, -300f, 0f);
-		Build.Button(close, 200f, 100f, prologue, "Close");
-		return screen;
-	}
-
-	static GameObject ScreenEpilogue ()
-	{
-		return Placeholder("Epilogue");
-	}
-
-	static GameObject Placeholder (string name)
-	{
-		var screen = Build.Go(name);
-		Build.Add<UILabel>("Title", screen.transform).text = name;
-		return screen;
 	}
 
 	/// <summary>

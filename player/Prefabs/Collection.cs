@@ -158,15 +158,15 @@ public static partial class Prefabs
 
 	/// <summary>
 	/// The share button: DebuSNSButtonModifier fills its picture and message (from the character shown,
-	/// or the enemy just discovered) and SNSButton posts them. Public for other dialogs' share buttons.
+	/// or the enemy just discovered) and SNSButton posts them. Public for the discovery dialog's button.
 	/// </summary>
-	public static SNSButton ShareButton (Transform parent, DebuSNSButtonModifier.ShareType shareType)
+	public static SNSButton ShareButton (Transform parent, DebuSNSButtonModifier.ShareType shareType, int depth = 50)
 	{
-		var share = Build.Go("Share", parent);
-		share.AddComponent<UIWidget>().depth = 50;
-		Build.Box(share, 160f, 80f);
-		share.AddComponent<DebuSNSButtonModifier>().shareType = shareType;
-		return share.AddComponent<SNSButton>();
+		var share = Build.Add<UISprite>("Share", parent);
+		share.depth = depth;
+		Build.Box(share.gameObject, 160f, 80f);
+		share.gameObject.AddComponent<DebuSNSButtonModifier>().shareType = shareType;
+		return share.gameObject.AddComponent<SNSButton>();
 	}
 
 	/// <summary>

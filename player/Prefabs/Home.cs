@@ -116,6 +116,7 @@ public static partial class Prefabs
 		table.localPosition = new Vector3(0f, 250f, 0f);
 		field.dishTable.staffMovableArea = HomeArea("Staff Area", table, 0f, 80f, 400f, 40f);
 		field.dishTable.dishHolderRoot = Build.Go("Dish Holders", table);
+		field.dishTable.dishHolderRoot.transform.localPosition = Vector3.zero;
 		for (var i = 0; i < 3; i++) {
 			var holder = Build.Add<DishHolder>("Dish Holder " + (i + 1), field.dishTable.dishHolderRoot.transform);
 			holder.transform.localPosition = new Vector3(-120f + 120f * i, 0f, 0f);
@@ -137,6 +138,7 @@ public static partial class Prefabs
 	static Area HomeArea (string name, Transform parent, float x, float y, float width, float height)
 	{
 		var area = Build.Add<Area>(name, parent);
+		area.transform.localPosition = Vector3.zero;
 		var box = area.GetComponent<BoxCollider>();
 		box.center = new Vector3(x, y, 0f);
 		box.size = new Vector3(width, height, 0f);
@@ -152,7 +154,8 @@ public static partial class Prefabs
 		var root = Build.Go("Hero");
 		var hero = root.AddComponent<Hero>();
 		hero.chaser = root.AddComponent<Chaser>();
-		hero.animator = HomeBody(root, 120f, 160f, out hero.flip);
+		hero.animator = HomeBody(root, out hero.flip);
+		Build.Box(hero.animator.gameObject, 120f, 160f);
 		hero.blinkTweenColor = hero.animator.gameObject.AddComponent<TweenColor>();
 		hero.blinkTweenColor.style = UITweener.Style.PingPong;
 		hero.blinkTweenColor.enabled = false;
@@ -183,10 +186,10 @@ public static partial class Prefabs
 	}
 
 	/// <summary>
-	/// A character's body: the animated sprite with its animator, a box to tap, a depth by its
-	/// height and a flip that follows the character's moves.
+	/// A character's body: the animated sprite with its animator, a depth by its height and a flip
+	/// that follows the character's moves.
 	/// </summary>
-	static CharacterAnimator HomeBody (GameObject character, float width, float height, out CharacterFlip flip)
+	static CharacterAnimator HomeBody (GameObject character, out CharacterFlip flip)
 	{
 		var body = Build.Go("Body", character.transform);
 		var spriteAnimator = body.AddComponent<SpriteAnimator>();
@@ -195,7 +198,6 @@ public static partial class Prefabs
 		var animator = body.AddComponent<CharacterAnimator>();
 		animator.spriteAnimator = spriteAnimator;
 		body.AddComponent<PositionToDepth>();
-		Build.Box(body, width, height);
 		flip = body.AddComponent<CharacterFlip>();
 		flip.character = character.transform;
 		return animator;
@@ -210,7 +212,7 @@ public static partial class Prefabs
 		var staff = Build.Linked<Staff>(root);
 		var chaser = root.AddComponent<Chaser>();
 		CharacterFlip flip;
-		staff.animator = HomeBody(root, 120f, 160f, out flip);
+		staff.animator = HomeBody(root, out flip);
 		staff.speaker = root.AddComponent<CharacterSpeaker>();
 		var balloon = Build.Add<TextBalloon>("Text Balloon");
 		balloon.background = balloon.gameObject.AddComponent<UISprite>();

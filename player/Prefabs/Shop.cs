@@ -30,11 +30,11 @@ public static partial class Prefabs
 		items.grid = ShopGrid(items.transform, 300f);
 
 		var discount = Build.Go("Discount", screen.transform);
-		discount.transform.localPosition = new Vector3(0f, -280f, 0f);
 		discount.AddComponent<UISprite>().depth = 1;
 		Build.Box(discount, 300f, 80f);
 		discount.AddComponent<ShowDiscountShopItemsButton>().parent = screen.transform;
 		Build.Add<UILabel>("Label", discount.transform).text = "Discount";
+		discount.transform.localPosition = new Vector3(0f, -280f, 0f);
 		return screen;
 	}
 
@@ -48,11 +48,11 @@ public static partial class Prefabs
 		item.iconSprite = Build.Add<UISprite>("Icon", item.transform);
 		ShopTexts(item.transform, out item.nameLabel, out item.descriptionLabel, out item.priceLabel);
 		item.buyButton = Build.Go("Buy Button", item.transform, typeof(StateManager));
-		item.buyButton.transform.localPosition = new Vector3(250f, 0f, 0f);
 		var active = Build.Go("Active", item.buyButton.transform);
 		active.AddComponent<UISprite>().depth = 1;
 		Build.Button(active, 160f, 80f, item, "Buy");
 		Build.Go("Paid", item.buyButton.transform);
+		item.buyButton.transform.localPosition = new Vector3(250f, 0f, 0f);
 		return item;
 	}
 

@@ -28,7 +28,7 @@ namespace UnityEngine
 				return p;
 			}
 		}
-		public static void Quit() { Debug.Log("Application.Quit"); Engine.quitRequested = true; }
+		public static void Quit() { Debug.Log("Application.Quit"); Engine.Quit(); }
 		public static void OpenURL(string url) => Debug.Log("Application.OpenURL " + url);
 		public static void LoadLevel(string name) => Debug.Log("Application.LoadLevel " + name);
 	}

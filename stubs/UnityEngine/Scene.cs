@@ -18,7 +18,8 @@ namespace UnityEngine
 		public static Camera mainCamera => main;
 		public int pixelWidth => Screen.width;
 		public int pixelHeight => Screen.height;
-		public Ray ScreenPointToRay(Vector3 p) => new Ray(new Vector3(p.x, p.y, transform.position.z), Vector3.forward);
+		/// <summary>From the near plane, 10 in front of the camera as NGUI sets its UI camera, so widgets just in front of the UI are hit too.</summary>
+		public Ray ScreenPointToRay(Vector3 p) => new Ray(new Vector3(p.x, p.y, transform.position.z - 10f), Vector3.forward);
 	}
 
 	public class Collider : Component
