@@ -34,7 +34,7 @@ public static class Scene
 			Linked<PlayerTracker>(Off("Player Tracker")).gameObject,
 			Off("Local Push Notification", null, typeof(LocalPushNotification)),
 			Off("Version Up Review Request Setting Reset", null, typeof(VersionUpReviewRequestSettingReset)),
-			//Prefabs.DevelopDebugRoot(),
+			Prefabs.DevelopDebugRoot(),
 		};
 		foreach (var root in roots) {
 			root.SetActive(true);
