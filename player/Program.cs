@@ -44,16 +44,17 @@ public static class Program
 			Engine.Run(float.Parse(words[1], System.Globalization.CultureInfo.InvariantCulture));
 			return "";
 		case "tap":
-			UICamera.Tap(new Vector2(float.Parse(words[1]), float.Parse(words[2])));
-			Touch();
+			var point = new Vector2(float.Parse(words[1]), float.Parse(words[2]));
+			Input.mousePosition = point;
+			Touch(() => UICamera.Tap(point));
 			return "";
 		case "click":
 			var target = Find(rest);
 			if (target == null) {
 				return "no object " + rest + "\n";
 			}
-			UICamera.Click(target);
-			Touch();
+			Input.mousePosition = target.transform.position;
+			Touch(() => { if (target) UICamera.Click(target); });
 			return "";
 		case "key":
 			Input.PressKey(KeyCode.Escape);
@@ -87,13 +88,17 @@ public static class Program
 	}
 
 	/// <summary>
-	/// The touch as the engine's input sees it: down for a frame, then up.
+	/// The touch as the engine's input sees it: down for a frame, then up. NGUI sends the click on
+	/// the release, so the game's own input checks see the press before the click closes anything
+	/// (a dialog's button doesn't reach the field under it); two frames follow the click.
 	/// </summary>
-	static void Touch ()
+	static void Touch (Action send)
 	{
 		Input.SetMouseButton(0, true);
 		Engine.Frame();
+		send();
 		Input.SetMouseButton(0, false);
+		Engine.Frame();
 		Engine.Frame();
 	}
 

@@ -82,15 +82,18 @@ public class CacheModel : MonoBehaviour, IModel
     }
 
     /// <summary>
-    /// Only keys that were accessed are written; keys never read since load are dropped from the
-    /// save.
+    /// Keys never read since load are written back as they were loaded.
     /// </summary>
     public object OnSave()
     {
         var caches = new Hashtable();
+        var loaded = _rawData == null ? null : _rawData["caches"] as IDictionary;
+        if (loaded != null)
+            foreach (DictionaryEntry entry in loaded)
+                caches[entry.Key] = entry.Value;
         foreach(var key in _cacheDict.Keys)
         {
-            caches.Add(key, _cacheDict[key].Select(e => e.ToHash()).ToArray());
+            caches[key] = _cacheDict[key].Select(e => e.ToHash()).ToArray();
         }
         var data = new Hashtable();
         data.Add("caches", caches);

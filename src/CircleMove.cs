@@ -21,8 +21,8 @@ public class CircleMove : MonoBehaviour
     void Update()
     {
 		// Mathf.Cos and Mathf.Sin take radians, so _t is used as an angle in radians and speed is
-		// radians per second.
-		var rad = _t % 360f;
+		// radians per second; it wraps at a full turn.
+		var rad = _t % (2f * Mathf.PI);
 		var x = center.x + r * Mathf.Cos(rad);
 		var y = center.y + r * Mathf.Sin(rad);
 		target.position = new Vector3(x, y, target.position.z);

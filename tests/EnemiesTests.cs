@@ -181,10 +181,14 @@ public class EnemiesTests : GameTest
 		Assert.Equal(0, inventory.enemyBooster.count);
 		Assert.Empty(manager.enemies);
 
+		var before = manager.AddEnemy(Kind("Pigeon"));
 		inventory.enemyBooster.Acuire(1);
 		Run(booster);
 		Assert.Equal(0, inventory.enemyBooster.count);
+		// The wave takes the place of the enemies on the field, in the save too.
+		Assert.False(before);
 		Assert.Equal(Constants.Enemy.maxPerWave, manager.enemies.Count);
+		Assert.Equal(Constants.Enemy.maxPerWave, Get<Enemies>().ReadEnemyCaches().Count());
 		Assert.All(manager.enemies, e => Assert.Equal("Enter", e.state));
 		Assert.True(manager.enemies.Last().metadata.rarity >= Constants.Enemy.boostEnemyRarityAndOverAssurance);
 		Assert.Equal("x0", Get<HeroStatusWidget>()._enemyBoosterCountLabel.text);

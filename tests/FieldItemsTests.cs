@@ -7,6 +7,7 @@ public class FieldItemsTests : GameTest
 {
 	FieldItems items { get { return Get<FieldItems>(); } }
 	HomeScreen home { get { return Get<HomeScreen>(); } }
+
 	/// <summary>
 	/// An item's name and place as the save keeps it, to a tenth (the save writes Vector3.ToString).
 	/// </summary>
@@ -82,7 +83,7 @@ public class FieldItemsTests : GameTest
 		var shooter = home.autoFieldItemShooter;
 		Assert.Equal(home.fieldManager.metadata.itemShootInterval, shooter.interval);
 		Run("wait 31");
-		Assert.Empty(home.fieldManager.field.GetComponentsInChildren<FieldItem>().Where(i => i.transform.parent == home.fieldManager.field.transform));
+		Assert.DoesNotContain(items.list, i => i.transform.parent == home.fieldManager.field.transform);
 
 		Open(items.list.OfType<FieldItemTreasureChest>().Single());
 		shooter.treasureChestRate = 0f;
@@ -98,7 +99,10 @@ public class FieldItemsTests : GameTest
 		Assert.Single(items.list.OfType<FieldItemTreasureChest>());
 		Assert.Equal(items.list.Count, items.list.Distinct().Count());
 
+		// Quitting before Home reads the items again keeps them.
 		var saved = Saved();
+		Restart();
+		Run("step 3");
 		Restart();
 		Run("step 3", "wait 2");
 		Assert.Subset(items.list.Select(i => Place(i.metadata.name, i.transform.position)).ToHashSet(), saved.ToHashSet());
@@ -162,8 +166,8 @@ public class FieldItemsTests : GameTest
 		Assert.Equal("Message Dialog:" + Localization.Get("TREASURE_CHEST_AD_TITLE_GIVE_DAILYBONUS") + ";", Open(chest));
 		Assert.Equal(1, Get<Inventory>().enemyBooster.count);
 		Assert.True(chest == null);
-		Assert.Empty(items.list.OfType<FieldItemTreasureChest>());
-		Assert.Empty(Saved().Where(s => s.Contains("Chest")));
+		Assert.DoesNotContain(items.list, i => i is FieldItemTreasureChest);
+		Assert.DoesNotContain(Saved(), s => s.Contains("Chest"));
 	}
 
 	[Fact]
@@ -171,16 +175,18 @@ public class FieldItemsTests : GameTest
 	{
 		StartHome();
 		Open(items.list.OfType<FieldItemTreasureChest>().Single());
-		var enemies = home.enemyManager.enemies;
+		var spawned = 0;
+		home.enemyManager.intervalSpawnEnemy = 1000f;
+		home.enemyManager.didSpawnEnemy += e => spawned++;
 		Assert.True(Get<Tapjoys>().isActive);
 		var titles = "";
 		while (!titles.StartsWith("VideoAd")) {
 			var chest = home.autoFieldItemShooter.ShootTreasureChest();
 			Run("wait 1.5");
-			var before = enemies.Count + Get<Inventory>().enemyBooster.count;
+			var before = spawned + Get<Inventory>().enemyBooster.count;
 			titles = Open(chest);
 			Assert.True(chest == null);
-			Assert.True(enemies.Count + Get<Inventory>().enemyBooster.count > before);
+			Assert.True(spawned + Get<Inventory>().enemyBooster.count > before);
 		}
 		Assert.Matches("^VideoAd Dialog:[^;]*;Message Dialog:[^;]*;$", titles);
 	}

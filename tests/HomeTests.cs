@@ -174,6 +174,22 @@ public class HomeTests : GameTest
 	}
 
 	[Fact]
+	public void LevellingUpToARoundsFirstLevelGoesToTheEpilogue ()
+	{
+		StartHome(15, Constants.Level.CalcRequiredTotalExpFor(16) - 5);
+		Tap(PutDish().dishSprite);
+		Run("wait 4");
+		Assert.Equal(16, Models.Get<HeroModel>().level);
+		Assert.Equal("Epilogue", Get<ScreenRoot>().stateManager.currentStateName);
+		Assert.False(Get<ScreenMenu>().gameObject.activeSelf);
+
+		// Back at Home (through the story), the hero enters; that also ends HomeScreen's static
+		// level-up flag, which would make the next test's Home play the entrance.
+		Get<ScreenRoot>().ChangeScreen("Home");
+		Assert.Equal("Enter", hero.state);
+	}
+
+	[Fact]
 	public void StatusWidgetShowsMaxLevelAndBoostersAndOpensTheStatusDialog ()
 	{
 		StartHome(Constants.Level.max, Constants.Level.CalcRequiredTotalExpFor(Constants.Level.max));

@@ -98,7 +98,8 @@ public static partial class Prefabs
 	}
 
 	/// <summary>
-	/// The new kind's picture and name over a sheet that keeps taps off the field; Close closes it.
+	/// The new kind's picture and name over a sheet that keeps taps off the field; Close closes it
+	/// and Share posts the news.
 	/// </summary>
 	static GameObject DialogDiscoverNewEnemy ()
 	{
@@ -116,6 +117,7 @@ public static partial class Prefabs
 		close.transform.localPosition = new Vector3(0f, -300f, 0f);
 		close.AddComponent<UISprite>().depth = 1003;
 		Build.Button(close, 200f, 100f, dialog, "Close");
+		ShareButton(root.transform, DebuSNSButtonModifier.ShareType.DiscoverEnemy, 1003).transform.localPosition = new Vector3(0f, -420f, 0f);
 		return root;
 	}
 }

@@ -112,6 +112,7 @@ namespace UnityEngine
 		public static float Max(float a, float b) => a > b ? a : b;
 		public static int Max(int a, int b) => a > b ? a : b;
 		public static float Clamp01(float v) => v < 0 ? 0 : v > 1 ? 1 : v;
+		public const float PI = (float)Math.PI;
 		public static float Sin(float f) => (float)Math.Sin(f);
 		public static float Cos(float f) => (float)Math.Cos(f);
 		public static float Pow(float f, float p) => (float)Math.Pow(f, p);
