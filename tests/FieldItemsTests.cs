@@ -17,6 +17,7 @@ public class FieldItemsTests : GameTest
 	}
 
 	static float Tenth (float f) { return (float)System.Math.Round(f, 1, System.MidpointRounding.AwayFromZero) + 0f; }
+
 	string[] Saved () { return items.ReadFieldItemCaches().Select(c => Place(c.metadataName, c.position)).ToArray(); }
 
 	void Click (Component target)
@@ -179,6 +180,8 @@ public class FieldItemsTests : GameTest
 		home.enemyManager.intervalSpawnEnemy = 1000f;
 		home.enemyManager.didSpawnEnemy += e => spawned++;
 		Assert.True(Get<Tapjoys>().isActive);
+		// Tapjoy is active, so each chest draws plain enemies or a video offer; open chests until
+		// an offer comes, whose video fails (no ad) and still rewards.
 		var titles = "";
 		while (!titles.StartsWith("VideoAd")) {
 			var chest = home.autoFieldItemShooter.ShootTreasureChest();
