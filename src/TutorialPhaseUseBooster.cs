@@ -73,6 +73,7 @@ public class TutorialPhaseUseBooster : MonoBehaviour, IState, ITutorialPhase
 		if(!_completed && _enemyBooster.count == 0)
 		{
 			_completed = true;
+			OnOpened();
 			StartCoroutine("ShowCompleteDialog");
 		}		
 	}

@@ -116,6 +116,7 @@ public class TutorialTests : GameTest
 		Until(() => Dialog() != null);
 		Assert.Equal(0, Get<Inventory>().enemyBooster.count);
 		Assert.True(Get<EnemyManager>().enemies.Count > 1);
+		Assert.False(arrowShown);
 		Assert.Equal("That is all. Enjoy the game!", Dialog());
 		Run(ok, "wait 1");
 		Assert.Equal("Completed", phase);
