@@ -34,6 +34,8 @@ public static class Scene
 			Linked<PlayerTracker>(Off("Player Tracker")).gameObject,
 			Off("Local Push Notification", null, typeof(LocalPushNotification)),
 			Off("Version Up Review Request Setting Reset", null, typeof(VersionUpReviewRequestSettingReset)),
+			// The Zucks conversion measure with the Zucks ads switch, which names its object ZucksMeasure.
+			Off("ZucksMeasure", null, typeof(ZucksMeasure), typeof(ZucksAds)),
 			Prefabs.DevelopDebugRoot(),
 		};
 		foreach (var root in roots) {
@@ -142,7 +144,7 @@ public static class Scene
 			Off(name, screenRoot.transform, typeof(ScreenState));
 		}
 
-		// The bin the litter is thrown into; the Home field's GomiBoxPosition moves it.
+		// The bin the litter is thrown into, where the Home fields' GomiBoxPosition puts it.
 		var gomiBox = Linked<GomiBox>("Gomi Box", t);
 		var body = Go("Body", gomiBox.transform);
 		gomiBox.bodySprite = body.AddComponent<UISprite>();
@@ -157,6 +159,8 @@ public static class Scene
 		gomiBox.cleanParticular.particle = Resources.Load<GameObject>("Effects Clean Particular");
 		gomiBox.cleanParticular.emitParent = gomiBox.transform;
 		gomiBox.cleanParticular.emitPerSecond = 10f;
+		// Placed once its children are in, which keep their world place as they are parented.
+		gomiBox.transform.localPosition = new Vector3(-250f, 200f, 0f);
 
 		var effects = Go("Screen Effect Layer", t, typeof(UIPanel)).transform;
 		var dark = Linked<ScreenDarkChangeEffect>("Screen Dark Change Effect", effects);

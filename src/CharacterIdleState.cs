@@ -32,4 +32,9 @@ public class CharacterIdleState : MonoBehaviour, IState {
         // "idle_complete".
         CancelInvoke();
     }
+
+    void OnDisable() {
+        // So does being switched off with its screen.
+        CancelInvoke();
+    }
 }

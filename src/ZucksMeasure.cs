@@ -18,5 +18,9 @@ public class ZucksMeasure : MonoBehaviour {
 	}
 			
 	void PluginUpdate () {
-    }
+		var settings = ZucksMeasureSettings.Instance;
+		if (settings != null && settings.IsValid) {
+			ZucksMeasurePlugin.setConversionWithcode (settings.Code, settings.SecretKey);
+		}
+	}
 }

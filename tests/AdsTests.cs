@@ -64,7 +64,8 @@ public class AdsTests : GameTest
 		Run("step");
 		Assert.True(Get<Tapjoys>().isActive);
 		Assert.True(Get<WebSetting>().IsAdActive);
-		Assert.Equal(new[] {"ad True", "review True"}, answers.OrderBy(a => a));
+		// Tapjoys and the scene's ZucksAds ask for the ad setting.
+		Assert.Equal(new[] {"ad True", "ad True", "review True"}, answers.OrderBy(a => a));
 		Run("pause", "resume");
 		Assert.Equal(1, Count("TapjoyPlugin.AppPause"));
 		Assert.Equal(1, Count("TapjoyPlugin.AppResume"));
@@ -73,7 +74,7 @@ public class AdsTests : GameTest
 		Assert.False(zucks.isActive);
 		Run("step");
 		Assert.True(zucks.isActive);
-		Assert.Equal(3, answers.Count);
+		Assert.Equal(4, answers.Count);
 		Assert.Equal(1, Count("TapjoyPlugin.RequestTapjoyConnect local-app-id"));
 	}
 
@@ -130,10 +131,10 @@ public class AdsTests : GameTest
 		Assert.False(interstitial.isShowing);
 		Assert.Equal(1, Count("HideInterstitial"));
 
-		var settings = ZucksMeasureSettings.Instance;
-		ZucksMeasurePlugin.setConversionWithcode(settings.Code, settings.SecretKey);
-		Assert.Contains("getInstance.Call setConversion", log.ToString());
-		Assert.Contains("local-code, local-secret-key)", log.ToString());
+		// The scene's ZucksMeasure sends the conversion at start and on every resume.
+		Assert.Equal(1, Count("getInstance.Call setConversion(UnityEngine.AndroidJavaObject, local-code, local-secret-key)"));
+		Run("pause", "resume");
+		Assert.Equal(2, Count("getInstance.Call setConversion(UnityEngine.AndroidJavaObject, local-code, local-secret-key)"));
 	}
 
 	[Fact]

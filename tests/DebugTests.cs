@@ -57,7 +57,7 @@ public class DebugTests : GameTest
 	public void CommonPanelShowsTheVersionSetsTheTimeScaleAndSkipsTheTutorial ()
 	{
 		Start();
-		Run("step 3", "wait 7", "click UIRoot/Screen Root/Prologue/Prologue(Clone)/Close", "step");
+		Run("step 3", "wait 7", "tap 0 0", "step");
 		Run("wait 4", "tap 0 0", "wait 4", "tap 0 0", "wait 4", "tap 0 0", "wait 1");
 		Assert.True(Models.Get<TutorialModel>().IsInTutorial);
 		Run("shake", "gui 共通");

@@ -199,4 +199,17 @@ public class HomeTests : GameTest
 		Run("click UIRoot/Screen Root/Home/Home(Clone)/Hero Status Widget/Status Button");
 		Assert.NotNull(Get<AppDialogs>().root.Get("Hero Status Dialog"));
 	}
+
+	[Fact]
+	public void LeavingHomeWhileTheStaffsIdleIsDueLogsNoException ()
+	{
+		StartHome();
+		var staff = Get<Staff>();
+		staff.stateManager.ChangeState("Idle");
+		// Due on the click's release frame, once Home has been left and before it is destroyed.
+		staff.GetComponentInChildren<CharacterIdleState>().Invoke("Complete", Engine.step / 2f);
+		Run("click UIRoot/Menu(Clone)/Collection", "wait 1");
+		Assert.Equal("Collection", Get<ScreenRoot>().stateManager.currentStateName);
+		Assert.DoesNotContain("Exception", log.ToString());
+	}
 }

@@ -122,7 +122,7 @@ public class StoryTests : GameTest
 	public void TheTutorialsFirstStoryPlaysAtOnceAndGoesHome ()
 	{
 		Start();
-		Run("step 3", "wait 7", "click UIRoot/Screen Root/Prologue/Prologue(Clone)/Close", "step");
+		Run("step 3", "wait 7", "tap 0 0", "step");
 		Assert.Equal("Story", current);
 		Assert.True(Find(player).activeSelf);
 		Assert.Equal("I", Words().Substring(0, 1));

@@ -45,7 +45,7 @@ public class TutorialTests : GameTest
 	/// <summary>The prologue once typed out, then the first story to its end.</summary>
 	void PlayToHome ()
 	{
-		Run("step 3", "wait 5", "click UIRoot/Screen Root/Prologue/Prologue(Clone)/Close", "step");
+		Run("step 3", "wait 5", "tap 0 0", "step");
 		Run("wait 4", "tap 0 0", "wait 4", "tap 0 0", "wait 4", "tap 0 0", "wait 1");
 		Until(() => Dialog() != null);
 	}
@@ -60,9 +60,9 @@ public class TutorialTests : GameTest
 		var text = Program.Find("UIRoot/Screen Root/Prologue/Prologue(Clone)/Text").GetComponent<UILabel>();
 		Assert.InRange(text.text.Length, 1, 10);
 		// Closed only once the text is out.
-		Run("click UIRoot/Screen Root/Prologue/Prologue(Clone)/Close", "step");
+		Run("tap 0 0", "step");
 		Assert.Equal("Prologue", phase);
-		Run("wait 4", "click UIRoot/Screen Root/Prologue/Prologue(Clone)/Close", "step");
+		Run("wait 4", "tap 0 0", "step");
 		Assert.Equal("First Story", phase);
 		Assert.Equal("Story", screen);
 		Assert.Contains("BannerView.Show admob-common-bottom", log.ToString());
