@@ -132,9 +132,10 @@ public class AdsTests : GameTest
 		Assert.Equal(1, Count("HideInterstitial"));
 
 		// The scene's ZucksMeasure sends the conversion at start and on every resume.
-		Assert.Equal(1, Count("getInstance.Call setConversion(UnityEngine.AndroidJavaObject, local-code, local-secret-key)"));
+		const string conversion = "getInstance.Call setConversion(UnityEngine.AndroidJavaObject, local-code, local-secret-key)";
+		Assert.Equal(1, Count(conversion));
 		Run("pause", "resume");
-		Assert.Equal(2, Count("getInstance.Call setConversion(UnityEngine.AndroidJavaObject, local-code, local-secret-key)"));
+		Assert.Equal(2, Count(conversion));
 	}
 
 	[Fact]
