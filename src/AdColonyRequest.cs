@@ -45,8 +45,8 @@ public class AdColonyRequest : MonoBehaviour
         AdColony.OnVideoStarted += this.OnVideoStarted;
         AdColony.OnVideoFinished += this.OnVideoFinished;
         AdColony.OnV4VCResult += this.OnV4VCResult;
-        // This handler also calls Show, so a video can start from here as well as after the wait
-        // below.
+        // This handler also calls Show, and then ends the wait below, so the video starts from one
+        // of them only.
         AdColony.OnAdAvailabilityChange += this.OnAdAvailabilityChange;   // 広告表示可能状態の監視
 
         // 50 tries of 0.1 s give about 5 seconds before the Timeout error.
@@ -106,6 +106,7 @@ public class AdColonyRequest : MonoBehaviour
             return;
         }
 
+        this.StopAllCoroutines();
         var success = this._network.Show();
         if (!success)
         {

@@ -6,16 +6,15 @@ public class Audios : MonoBehaviour {
 	private GameObject _bgm;
 
 	public static GameObject Play(string path) {
-		var original = Resources.Load(Path.Combine("Audio", path));
+		var original = Resources.Load("Audio/" + path);
 		if (original == null) {
 			return null;
 		}
 		return Instantiate(original) as GameObject;
 	}
 	public static GameObject PlayBGM(string path) {
-		// The match is by name prefix, because an instantiated clone is named with the path
-		// followed by "(Clone)".
-		if (instance._bgm != null && instance._bgm.name.StartsWith(path)) {
+		// An instantiated clone is named with the path followed by "(Clone)".
+		if (instance._bgm != null && instance._bgm.name == path + "(Clone)") {
 			return instance._bgm;
 		}
 		var go = Play(path);
@@ -35,8 +34,8 @@ public class Audios : MonoBehaviour {
 		if (bgm == null) {
 			var tmp = order;
 			// Steps down through lower orders until one loads; for example, order 3 tries 3, then
-			// 2, then 1.
-			while (bgm == null) {
+			// 2, then 1, and gives null after 1.
+			while (bgm == null && tmp > 1) {
 				tmp--;
 				bgm = PlayBGM("BGM Home " + tmp);
 			}

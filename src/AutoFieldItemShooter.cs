@@ -58,7 +58,7 @@ public class AutoFieldItemShooter : MonoBehaviour {
             targetPosition = CalcShootTargetPosition(gomiBox.bodyBounds);
         }
         else {
-            targetPosition = SelectShootTargetArea().GetRandomPoint();
+            targetPosition = targetArea.GetRandomPoint();
         }
 
         fieldItemShooter.ShootBounce(item, sourceArea.GetRandomPoint(), targetPosition, 1f /* time */, 0.5f /* height */, 2 /* bound */, 0.3f /* radius */);

@@ -34,7 +34,7 @@ public class CharacterAnimator : MonoBehaviour {
 			}
 		}
 		else {
-			if (spriteAnimator.Sprite.atlas != null && spriteAnimator.Sprite.atlas.name == characterMetadata.id + " " + animation + " Atlas") {
+			if (spriteAnimator.Sprite.atlas != null && spriteAnimator.Sprite.atlas.name == characterMetadata.id + " " + animationName + " Atlas") {
 				
 			} else {
 				spriteAnimator.Sprite.atlas = CharacterAtlases.LoadAtlas(characterMetadata.type, characterMetadata.name, characterMetadata.id, info.name);

@@ -66,6 +66,8 @@ public class CharacterSpeaker : MonoBehaviour {
     }
 
     public virtual void Close() {
-        textBalloon.Close();
+        if(textBalloon) {
+            textBalloon.Close();
+        }
     }
 }

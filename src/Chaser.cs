@@ -103,13 +103,13 @@ public class Chaser : MonoBehaviour {
 
 
         float distance = 0f;
-        // With freezeZ, the distance includes the z gap even though the movement below keeps z
-        // fixed. Without freezeZ, the z gap is ignored.
+        // With freezeZ, the z gap is ignored, as the movement below keeps z fixed. Without freezeZ,
+        // the distance includes it.
         if(freezeZ) {
-            distance = Vector3.Distance(_cachedTransform.position, targetPosition);
+            distance = Vector3.Distance(_cachedTransform.position, targetPosition.SetZ(_cachedTransform.position.z));
         }
         else {
-            distance = Vector3.Distance(_cachedTransform.position, targetPosition.SetZ(_cachedTransform.position.z));
+            distance = Vector3.Distance(_cachedTransform.position, targetPosition);
         }
 
         // While the target stays set and within range, both events fire every frame until a
@@ -122,9 +122,8 @@ public class Chaser : MonoBehaviour {
 
         Vector3 direction = Vector3.zero;
         if(freezeZ) {
-            // Normalizing before zeroing z makes the x/y step shorter than v when there is a z
-            // gap.
-            direction = Vector3.Normalize(targetPosition - _cachedTransform.position).SetZ(0f);
+            // z is zeroed before normalizing, so a z gap doesn't shorten the x/y step.
+            direction = Vector3.Normalize((targetPosition - _cachedTransform.position).SetZ(0f));
         }
         else {
             direction = Vector3.Normalize(targetPosition - _cachedTransform.position);

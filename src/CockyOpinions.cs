@@ -14,9 +14,9 @@ public class CockyOpinions {
             throw new Exception("Text Not Found.: " + path);
         }
 
-        // Each line is one entry and blank lines are dropped. "@" inside a line becomes a line
-        // break, and a trailing "\r" from CRLF files is kept.
-        texts = a.text.Split(new string[]{"\n"}, StringSplitOptions.RemoveEmptyEntries).Select(s => s.Replace("@", "\n")).ToArray();
+        // Each line, ended by LF or CRLF, is one entry and blank lines are dropped. "@" inside a
+        // line becomes a line break.
+        texts = a.text.Split(new string[]{"\r\n", "\n"}, StringSplitOptions.RemoveEmptyEntries).Select(s => s.Replace("@", "\n")).ToArray();
     }
 
     public string SelectRandom() {

@@ -74,7 +74,7 @@ public class CollectionDetailFrameStaff : MonoBehaviour
 		var path = new [] {
 			"Collection",
 			"Special Image Panel",
-		}.Aggregate(Path.Combine);
+		}.Aggregate((a, b) => a + "/" + b);
 		
 		var panel = GameObject.Instantiate(Resources.Load<GameObject>(path)) as GameObject;
 		var panelt = panel.transform;

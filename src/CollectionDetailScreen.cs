@@ -39,7 +39,7 @@ public class CollectionDetailScreen : MonoBehaviour, IState
 		var path = new [] {
 			"Collection",
 			"Detail Frame " + type,
-		}.Aggregate(Path.Combine);
+		}.Aggregate((a, b) => a + "/" + b);
 		
 		frameObject = GameObject.Instantiate(Resources.Load<GameObject>(path)) as GameObject;
 		var framet = frameObject.transform;

@@ -48,8 +48,8 @@ public class DishTable : MonoBehaviour {
   }
 
   /// <summary>
-  /// Rebuilds saved dishes at start. A cache whose holder is already filled is skipped, and caches
-  /// are not added again because they already exist.
+  /// Rebuilds saved dishes at start, each with the metadata it was cooked with. A cache whose holder
+  /// is already filled is skipped, and caches are not added again because they already exist.
   /// </summary>
   void LoadDishes() {
     foreach (var cache in ReadDishCaches()) {
@@ -59,6 +59,7 @@ public class DishTable : MonoBehaviour {
       }
 
       var dish = Cook();
+      dish.metadata = Metadatas.GetMetadatas<DishMetadata>().First(m => m.id == cache.metadataId);
       dish.cache = cache;
       
       holder.Put(dish);

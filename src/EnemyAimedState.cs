@@ -14,7 +14,7 @@ public class EnemyAimedState : MonoBehaviour, IState {
     _reticle.transform.parent = transform.parent;
     _reticle.transform.localScale = Vector3.one;
     // The reticle starts 170 units above the enemy and keeps that offset while chasing it.
-    _reticle.transform.position = transform.TransformPoint(_enemy.transform.position + new Vector3(0f, 170f, 0f));
+    _reticle.transform.position = _enemy.transform.TransformPoint(new Vector3(0f, 170f, 0f));
 
     // 敵に従って移動する
     var chaser = _reticle.GetComponent<Chaser>();

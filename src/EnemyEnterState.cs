@@ -23,9 +23,10 @@ public class EnemyEnterState : MonoBehaviour, IState {
     // The speed is scaled by the view rate.
     _enemy.chaser.speed = _speed * ViewHelper.scaleRate;
 
-    // The target is a random area point plus an offset of 5 units in z, taken in the area's space.
-    var point = _enemy.movableArea.GetRandomPoint() + 
-        _enemy.movableArea.transform.TransformPoint(new Vector3(0f, 0f, -5f));
+    // The target is a random area point, 5 units in front of the area in z, taken in the area's
+    // space.
+    var point = _enemy.movableArea.GetRandomPoint(
+        _enemy.movableArea.transform.TransformPoint(new Vector3(0f, 0f, -5f)).z);
     _enemy.chaser.Chase(point);
 
     _enemy.PlayAnimation("Walk");

@@ -20,6 +20,7 @@ public class EnemyEraseState : MonoBehaviour {
   }
 
   void OnFinishShoot(object sender, Shooter.ShootEventArgs args) {
+    _enemy.shooter.onFinish -= OnFinishShoot;
     var gomi = args.target.GetComponent<FieldItemGomi>();
     gomi.StateGround();
   }

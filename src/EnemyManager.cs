@@ -16,10 +16,10 @@ public class EnemyManager : MonoBehaviour {
   private readonly List<int> ONE_ROUND_LOCKED_ENEMY_ORDER_LIST = new List<int>(new int[]{14, 21});
   private readonly string DEFAULT_PREFAB_NAME = "Enemy Default";
   /// <summary>
-  /// Folds the two folder names into one path with the platform separator, so prefabs load from
+  /// Folds the two folder names into one path with a forward slash, so prefabs load from
   /// Resources under "Character Prefabs/Enemy Prefabs".
   /// </summary>
-  private readonly string PREFAB_DIR = new string[]{"Character Prefabs", "Enemy Prefabs"}.Aggregate(Path.Combine);
+  private readonly string PREFAB_DIR = new string[]{"Character Prefabs", "Enemy Prefabs"}.Aggregate((a, b) => a + "/" + b);
 
   public List<Enemy> enemies = new List<Enemy>();
 
@@ -42,7 +42,7 @@ public class EnemyManager : MonoBehaviour {
     _waveModel = Models.Get<FieldWaveModel>();
     _enemyMetadatas = Metadatas.GetMetadatas<EnemyMetadata>().ToArray();
     _enemies = Linker.Get<Enemies>();
-    _defaultPrefab = Resources.Load<GameObject>(Path.Combine(PREFAB_DIR, DEFAULT_PREFAB_NAME));
+    _defaultPrefab = Resources.Load<GameObject>(PREFAB_DIR + "/" + DEFAULT_PREFAB_NAME);
   }
 
   /// <summary>
@@ -241,7 +241,7 @@ public class EnemyManager : MonoBehaviour {
     if (string.IsNullOrEmpty(metadata.prefab)) {
       prefab = _defaultPrefab;
     } else {
-      prefab = Resources.Load<GameObject>(Path.Combine(PREFAB_DIR, metadata.prefab));
+      prefab = Resources.Load<GameObject>(PREFAB_DIR + "/" + metadata.prefab);
     }
     GameObject gameObject = Instantiate(prefab) as GameObject;
     gameObject.transform.parent = _homeFieldManager.field.movableArea.transform;

@@ -24,7 +24,7 @@ public class FieldItemGomi : FieldItem, ITouchable {
     shadowSprite.MakePixelPerfect();
   }
 
-  void Destroy() {
+  void OnDestroy() {
     _bodyPositionToDepth.onUpdateDepth -= OnUpdateBodyDepth;
   }
 

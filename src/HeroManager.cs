@@ -26,9 +26,9 @@ public class HeroManager : MonoBehaviour {
         this.currentMetadata = metadata;
         // An empty or null prefab name falls back to the default prefab.
         var heroName = string.IsNullOrEmpty(metadata.prefab)? DEFAULT_PREFAB_NAME : metadata.prefab;
-        // Builds the resource path with platform separators, for example Character Prefabs/Hero
-        // Prefabs/Hero Default.
-        var resourcePath = new [] { "Character Prefabs", "Hero Prefabs", heroName }.Aggregate(Path.Combine);
+        // Builds the resource path with the forward slashes Resources expects, for example
+        // Character Prefabs/Hero Prefabs/Hero Default.
+        var resourcePath = new [] { "Character Prefabs", "Hero Prefabs", heroName }.Aggregate((a, b) => a + "/" + b);
 
         var prefab = Resources.Load<GameObject>(resourcePath);
         hero = (Instantiate(prefab) as GameObject).GetComponent<Hero>();

@@ -79,10 +79,11 @@ public class Hopper : MonoBehaviour
 		
 		_cachedTransform.position = _evaluatable.Evaluate(_updatingEventArgs.t);
 
-		// Exact equality is reliable because _t was clamped to 1 above.
+		// Exact equality is reliable because _t was clamped to 1 above. It is disabled before the
+		// listeners run, so one that starts a new hop keeps it running.
 		if (_t == 1f) {
-			FinishTween();
 			enabled = false;
+			FinishTween();
 		}
 	}
 

@@ -53,6 +53,14 @@ public class PositionToDepth : MonoBehaviour
 		}
 	}
 	
+	void OnEnable ()
+	{
+		// Back in the container after OnDisable took it out; the first time, Start adds it.
+		if (_container != null) {
+			_container.Add(this);
+		}
+	}
+	
 	void OnDisable ()
 	{
 		if (_container != null) {

@@ -16,7 +16,7 @@ public class SpecialImagePanel : MonoBehaviour
 			"Collection",
 			"Special Images",
 			metadata.name,
-		}.Aggregate(Path.Combine);
+		}.Aggregate((a, b) => a + "/" + b);
 
 		image.mainTexture = Resources.Load<Texture2D>(path);
 		image.MakePixelPerfect();

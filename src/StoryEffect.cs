@@ -12,14 +12,13 @@ public class StoryEffect : MonoBehaviour
 
     public void Play(string type)
     {
-        // Stops a running shake; its TweenScale is not destroyed then, and the next shake adds
-        // another.
+        // Stops a running shake and drops its TweenScale.
         StopAllCoroutines();
+        Destroy(GetComponent<TweenScale>());
         transform.localScale = Vector3.one;
+        // Raised at once for an effect with nothing to run; the shake raises it when it ends.
         if (type == shakeFrontBack) { StartCoroutine("ShakeFrontBack"); }
-        // Raised at once, even when a shake has just started; the shake raises it again when it
-        // ends.
-        if (Finished != null) { Finished(this, System.EventArgs.Empty); }
+        else if (Finished != null) { Finished(this, System.EventArgs.Empty); }
     }
 
     IEnumerator ShakeFrontBack()

@@ -45,7 +45,7 @@ public class StoryWordManager : MonoBehaviour {
 
 	public bool IsAllVisible {
 		get {
-			return labels[useLabelLength - 1].gameObject.activeSelf;
+			return useLabelLength == 0 || labels[useLabelLength - 1].gameObject.activeSelf;
 		}
 	}
 

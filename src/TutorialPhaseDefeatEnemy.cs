@@ -42,11 +42,12 @@ public class TutorialPhaseDefeatEnemy : MonoBehaviour, IState, ITutorialPhase
 		var metadatas = Metadatas.GetMetadatas<EnemyMetadata>();
 		var enemyData = metadatas.First(data => data.id == "Enemy Student");
 		// This runs once, with limit 1, and adds the tutorial enemy only when the field has no
-		// enemies.
+		// enemies; else the arrow follows the first one there.
 		for(var limit = 1; limit > 0; limit --)
 		{
 			if(_enemyManager.enemies.Count >= limit)
 			{
+				_enemy = _enemyManager.enemies[0];
 				break;
 			}
 			_enemy = _enemyManager.AddEnemy(enemyData);

@@ -40,7 +40,9 @@ public class TutorialPhaseFirstStory : MonoBehaviour, IState, ITutorialPhase
 	}
 	
 	public void OnExit ()
-	{}
+	{
+		Linker.Get<ScreenRoot>().stateManager.stateChanged -= OnStateChanged;
+	}
 	
 	void OnNext ()
 	{

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Reflection;
 using UnityEngine;
@@ -55,14 +56,14 @@ public static class TypeUtility
 	
 	/// <summary>
 	/// Expects a wrapped triple such as "(1,2,3)". The first and last characters are dropped and
-	/// the rest is split on commas. Parsing uses the current culture.
+	/// the rest is split on commas. Parsing takes dots as decimal marks, whatever the culture.
 	/// </summary>
 	static Vector3 ParseVector3(string str)
 	{
 		var ss = str.Substring(1, str.Length - 2).Split(',');
-		var x = float.Parse(ss[0]);
-		var y = float.Parse(ss[1]);
-		var z = float.Parse(ss[2]);
+		var x = float.Parse(ss[0], CultureInfo.InvariantCulture);
+		var y = float.Parse(ss[1], CultureInfo.InvariantCulture);
+		var z = float.Parse(ss[2], CultureInfo.InvariantCulture);
 		return new Vector3(x, y, z);
 	}
 }

@@ -17,9 +17,8 @@ public class VoiceMetadata : Metadata
     public AudioClip LoadAudio()
     {
         var audioClip = Resources.Load<AudioClip>(audioFilePath);
-        // The exception is created but not thrown, so a missing clip returns null.
         if (audioClip == null)
-            new FileNotFoundException("Not Found: " + audioFilePath);
+            throw new FileNotFoundException("Not Found: " + audioFilePath);
         return audioClip;
     }
 }

@@ -46,6 +46,25 @@ public class EnemiesTests : GameTest
 	}
 
 	[Fact]
+	public void AnEnemyEntersAMovableAreaAwayFromTheOrigin ()
+	{
+		StartAfterTutorial();
+		var area = Get<HomeFieldManager>().field.movableArea;
+		area.transform.position += new Vector3(0f, 0.9f, 1f);
+		var enemy = manager.AddEnemyByRnadom();
+		var entered = Vector3.zero;
+		enemy.stateManager.stateChanged += (sender, args) => {
+			if (args.from == "Enter") {
+				entered = enemy.transform.position;
+			}
+		};
+		Run("wait 5");
+		Assert.NotEqual("Enter", enemy.state);
+		var bounds = area.collider.bounds;
+		Assert.True(bounds.Contains(entered.SetZ(bounds.center.z)), entered + " " + bounds);
+	}
+
+	[Fact]
 	public void TimeAwayBringsItsShareOfEnemiesAtOnceUpToAWave ()
 	{
 		StartAfterTutorial();

@@ -149,6 +149,7 @@ public class HomeTests : GameTest
 	public void LevelUpShowsThePopupTheHeroLeavesForTheStoryAndEntersTheNextField ()
 	{
 		StartHome(1, 95);
+		PutDish();
 		Tap(PutDish().dishSprite);
 		Run("wait 1");
 		Assert.Equal(2, Models.Get<HeroModel>().level);
@@ -171,6 +172,8 @@ public class HomeTests : GameTest
 		Assert.Same(field.movableArea.transform, hero.transform.parent);
 		Assert.True(Get<HomeScreen>().toucher.enabled);
 		Assert.Equal("Welcome!", said);
+		// The dish left on the table is still the last field's.
+		Assert.Equal("Rice Ball", field.dishTable.dishHolders[0].dish.metadata.name);
 	}
 
 	[Fact]

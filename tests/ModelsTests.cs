@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using MiniJSON;
@@ -72,9 +73,16 @@ public class ModelsTests : GameTest
 		Run("step 3");
 
 		Assert.Empty(Models.Get<CacheModel>().ReadCaches<FieldEnemyCache>("m/read"));
-		var back = Models.Get<CacheModel>().ReadCaches<FieldEnemyCache>("m/kept").Single();
-		Assert.Equal("kept", back.metadataId);
-		Assert.Equal(kept.position, back.position);
+		// Read where a comma is the decimal mark.
+		var culture = CultureInfo.CurrentCulture;
+		CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+		try {
+			var back = Models.Get<CacheModel>().ReadCaches<FieldEnemyCache>("m/kept").Single();
+			Assert.Equal("kept", back.metadataId);
+			Assert.Equal(kept.position, back.position);
+		} finally {
+			CultureInfo.CurrentCulture = culture;
+		}
 	}
 
 	[Fact]

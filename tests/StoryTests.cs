@@ -101,6 +101,9 @@ public class StoryTests : GameTest
 		Run("tap 0 0", "step 2");
 		Assert.Equal("ある人", name.text);
 		Assert.True(Find(player + "/Effect").transform.localScale.x > 1f);
+		// A click while the pictures shake is not taken.
+		Run("tap 0 0", "step");
+		Assert.NotEqual("Really? Then keep going.", Words());
 		Run("wait 4");
 		Assert.Equal("Really? Then keep going.", Words());
 		Assert.Equal(40, Find(player + "/Words/00").GetComponent<UILabel>().fontSize);

@@ -127,6 +127,26 @@ public class TutorialTests : GameTest
 		Assert.True(Get<ScreenMenu>().gameObject.activeSelf);
 		Run("click UIRoot/Menu(Clone)/Story", "step 2");
 		Assert.Equal("Story", screen);
+		// The first story's phase no longer counts a way back Home.
+		var completed = log.ToString().Split("Tutorial Completed.").Length;
+		Run("click UIRoot/Menu(Clone)/Story", "step 2");
+		Assert.Equal("Home", screen);
+		Assert.Equal(completed, log.ToString().Split("Tutorial Completed.").Length);
+	}
+
+	[Fact]
+	public void AnEnemyAlreadyOnTheFieldIsTheOneToDefeat ()
+	{
+		Start();
+		Run("step 3", "wait 5", "tap 0 0", "step");
+		Run("wait 4", "tap 0 0", "wait 4", "tap 0 0", "wait 4", "tap 0 0", "wait 1");
+		Assert.Equal("Enter Hero", phase);
+		var enemy = Get<EnemyManager>().AddEnemyByRnadom();
+		Until(() => Dialog() != null);
+		Run(ok, "wait 1");
+		Assert.Same(enemy, Get<EnemyManager>().enemies.Single());
+		Assert.True(Get<HomeScreen>().toucher.enabled);
+		Assert.InRange(Get<TutorialArrow>().transform.position.y, enemy.transform.position.y, enemy.transform.position.y + 1f);
 	}
 
 	[Fact]

@@ -132,8 +132,7 @@ public static partial class Prefabs
 	}
 
 	/// <summary>
-	/// An Area of the given size, kept at its parent's origin with its box moved to the place, since
-	/// enemies add the area's position to the points they pick in it.
+	/// An Area of the given size, kept at its parent's origin with its box moved to the place.
 	/// </summary>
 	static Area HomeArea (string name, Transform parent, float x, float y, float width, float height)
 	{

@@ -78,7 +78,7 @@ namespace Story
 
                 PlayBGM(line.bgm);
 
-                // Cleared before Play because StoryEffect raises Finished synchronously inside
+                // Cleared before Play because StoryEffect may raise Finished synchronously inside
                 // Play.
                 effectFinished = false;
                 effect.Play(line.effect);
@@ -157,7 +157,7 @@ namespace Story
 
                     imageNames[saveIndex] = string.Empty;
                 } else {
-                    var path = Path.Combine(TEXTURE_PATH, imageName);
+                    var path = TEXTURE_PATH + "/" + imageName;
                     // Throws on the next line if the texture path does not load.
                     texture.mainTexture = (Resources.Load(path) as Texture2D);
                     texture.width = texture.mainTexture.width;
