@@ -71,10 +71,10 @@ public class CollectionDetailFrameStaff : MonoBehaviour
 	
 	GameObject CreateSpecialImagePanel()
 	{
-		var path = new [] {
+		var path = string.Join("/", new [] {
 			"Collection",
 			"Special Image Panel",
-		}.Aggregate((a, b) => a + "/" + b);
+		});
 		
 		var panel = GameObject.Instantiate(Resources.Load<GameObject>(path)) as GameObject;
 		var panelt = panel.transform;

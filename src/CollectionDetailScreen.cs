@@ -36,10 +36,10 @@ public class CollectionDetailScreen : MonoBehaviour, IState
 	
 	GameObject CreateDetailFrame(string type)
 	{
-		var path = new [] {
+		var path = string.Join("/", new [] {
 			"Collection",
 			"Detail Frame " + type,
-		}.Aggregate((a, b) => a + "/" + b);
+		});
 		
 		frameObject = GameObject.Instantiate(Resources.Load<GameObject>(path)) as GameObject;
 		var framet = frameObject.transform;

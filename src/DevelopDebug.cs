@@ -57,7 +57,7 @@ public class DevelopDebug : MonoBehaviour {
             var type = pluginName + " " + testType;
             // The prefab path is "Develop" joined with "<plugin> <type>", e.g. Develop + "NGUI
             // Simple", so prefab names must match the list values exactly.
-            var go = Resources.Load<GameObject>(new[]{"Develop", type,}.Aggregate((a, b) => a + "/" + b));
+            var go = Resources.Load<GameObject>(string.Join("/", new[]{"Develop", type,}));
             // A prefab that fails to load is not an error here; the tester reports it through its
             // status text.
             uni2dTester.InfiniteInstantiate(go);

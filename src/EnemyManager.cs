@@ -19,7 +19,7 @@ public class EnemyManager : MonoBehaviour {
   /// Folds the two folder names into one path with a forward slash, so prefabs load from
   /// Resources under "Character Prefabs/Enemy Prefabs".
   /// </summary>
-  private readonly string PREFAB_DIR = new string[]{"Character Prefabs", "Enemy Prefabs"}.Aggregate((a, b) => a + "/" + b);
+  private readonly string PREFAB_DIR = string.Join("/", new string[]{"Character Prefabs", "Enemy Prefabs"});
 
   public List<Enemy> enemies = new List<Enemy>();
 

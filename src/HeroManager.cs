@@ -28,7 +28,7 @@ public class HeroManager : MonoBehaviour {
         var heroName = string.IsNullOrEmpty(metadata.prefab)? DEFAULT_PREFAB_NAME : metadata.prefab;
         // Builds the resource path with the forward slashes Resources expects, for example
         // Character Prefabs/Hero Prefabs/Hero Default.
-        var resourcePath = new [] { "Character Prefabs", "Hero Prefabs", heroName }.Aggregate((a, b) => a + "/" + b);
+        var resourcePath = string.Join("/", new [] { "Character Prefabs", "Hero Prefabs", heroName });
 
         var prefab = Resources.Load<GameObject>(resourcePath);
         hero = (Instantiate(prefab) as GameObject).GetComponent<Hero>();

@@ -12,11 +12,11 @@ public class SpecialImagePanel : MonoBehaviour
 	/// </summary>
 	public void Initialize(StaffMetadata metadata)
 	{
-		var path = new [] {
+		var path = string.Join("/", new [] {
 			"Collection",
 			"Special Images",
 			metadata.name,
-		}.Aggregate((a, b) => a + "/" + b);
+		});
 
 		image.mainTexture = Resources.Load<Texture2D>(path);
 		image.MakePixelPerfect();
