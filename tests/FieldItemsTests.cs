@@ -39,15 +39,18 @@ public class FieldItemsTests : GameTest
 	}
 
 	/// <summary>
-	/// Taps litter that the Toucher's ray reaches first, waiting for enemies to drop some.
+	/// Taps litter that the Toucher's ray reaches first, away from the hero, whom NGUI's click on
+	/// the same tap would touch; waits for enemies to drop some.
 	/// </summary>
 	FieldItemGomi TapLitter ()
 	{
 		for (var i = 0; i < 10; i++) {
 			var gomi = items.list.OfType<FieldItemGomi>().FirstOrDefault(g => {
 				RaycastHit hit;
-				Physics.Raycast(Camera.main.ScreenPointToRay(g.sprite.transform.position), out hit);
-				return hit.collider == g.sprite.collider && g.sprite.collider.enabled;
+				var ray = Camera.main.ScreenPointToRay(g.sprite.transform.position);
+				Physics.Raycast(ray, out hit);
+				return hit.collider == g.sprite.collider && g.sprite.collider.enabled
+					&& !Physics.RaycastAll(ray).Any(h => h.collider.GetComponentInParent<Hero>());
 			});
 			if (gomi != null) {
 				var p = gomi.sprite.transform.position;

@@ -54,6 +54,7 @@ public class HomeTests : GameTest
 	[Fact]
 	public void HomeBuildsTheFieldOfTheLevelWithItsMusicHeroAndStaff ()
 	{
+		UnityEngine.Random.seed = 1;
 		StartHome();
 		var states = new List<string>();
 		hero.onStateChanged += (sender, args) => states.Add(args.to);
