@@ -1,6 +1,5 @@
 using UnityEngine;
 using System;
-using System.IO;
 
 public class Audios : MonoBehaviour {
 	private GameObject _bgm;

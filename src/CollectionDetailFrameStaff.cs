@@ -1,6 +1,4 @@
 using UnityEngine;
-using System.IO;
-using System.Linq;
 
 public class CollectionDetailFrameStaff : MonoBehaviour
 {

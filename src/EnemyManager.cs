@@ -3,7 +3,6 @@ using System;
 using System.Linq;
 using System.Collections;
 using System.Collections.Generic;
-using System.IO;
 
 /// <summary>
 /// Keeps the live field enemies, saves each new one to a cache so it survives restarts, and spawns

@@ -1,6 +1,4 @@
-using System.IO;
 using UnityEngine;
-using System.Linq;
 
 public class HeroManager : MonoBehaviour {
 

@@ -1,5 +1,3 @@
-using System.Linq;
-using System.IO;
 using UnityEngine;
 
 public class SpecialImagePanel : MonoBehaviour

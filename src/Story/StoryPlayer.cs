@@ -1,5 +1,4 @@
 using UnityEngine;
-using System.IO;
 using System.Collections;
 
 namespace Story
