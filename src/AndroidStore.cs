@@ -84,12 +84,12 @@ public class AndroidStore : MonoBehaviour, IStore {
 
 	void OnBillingSetupFinished() {
 		iapManager.removeEventListener("on_billing_setup_finished", OnBillingSetupFinished);
-		iapManager.addEventListener("on_retrieve_produc_finished", OnRetriveProductsFinished);
+		iapManager.addEventListener("on_retrieve_produc_finished", OnRetrieveProductsFinished);
 		iapManager.retrieveProducDetails();
 	}
 
-	void OnRetriveProductsFinished(CEvent e) {
-		iapManager.removeEventListener("on_retrieve_produc_finished", OnRetriveProductsFinished);
+	void OnRetrieveProductsFinished(CEvent e) {
+		iapManager.removeEventListener("on_retrieve_produc_finished", OnRetrieveProductsFinished);
 		iapManager.addEventListener("on_product_purchased", OnProductPurchased);
 		iapManager.addEventListener("on_product_consumed", OnProductConsumed);
 

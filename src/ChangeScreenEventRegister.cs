@@ -5,7 +5,7 @@ using System;
 public class ChangeScreenEventRegister : MonoBehaviour {
 
 
-    int _screenChangeCountForIntersitital;
+    int _screenChangeCountForInterstitial;
     CountModel _countModel;
     FieldWaveModel _fieldWaveModel;
 

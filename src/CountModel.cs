@@ -13,14 +13,14 @@ public class CountModel : MonoBehaviour, IModel
         public bool isTemporary;
 
         /// <summary>
-        /// Up and Acuire behave the same; neither checks for negative values or overflow.
+        /// Up and Acquire behave the same; neither checks for negative values or overflow.
         /// </summary>
         public void Up(int n)
         {
             count += n;
         }
 
-        public void Acuire(int n)
+        public void Acquire(int n)
         {
             count += n;
         }

@@ -19,7 +19,7 @@ public class DebuSNSButtonModifier : MonoBehaviour {
 		}
 
 		snsButton.onPosting += OnPosting;
-		snsButton.OnPostSucceded += OnPostSucceded;
+		snsButton.OnPostSucceeded += OnPostSucceeded;
 		snsButton.OnPostFailed += OnPostFailed;
 	}
 
@@ -38,7 +38,7 @@ public class DebuSNSButtonModifier : MonoBehaviour {
 		}
 	}
 
-	void OnPostSucceded() {
+	void OnPostSucceeded() {
 		snsButton.collider.enabled = true;
 	}
 

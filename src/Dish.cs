@@ -48,7 +48,7 @@ public class Dish : MonoBehaviour {
         return metadata.calorie * Linker.Get<DishTable>().gainExp;
     }
 
-    public void UpGrade() {
+    public void Upgrade() {
         SetGrade(cache.rank + 1);
         animation.Play("Dish Gradeup");
     }

@@ -295,7 +295,7 @@ public class EnemyManager : MonoBehaviour {
     _enemies.RemoveEnemyCache(enemy);
   }
 
-  public Enemy AddEnemyByRnadom() {
+  public Enemy AddEnemyByRandom() {
     return AddEnemy(RandomSelectEnemyMetadata());
   }
 

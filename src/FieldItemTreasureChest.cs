@@ -79,7 +79,7 @@ public class FieldItemTreasureChest : FieldItem {
     dialog.title = Localization.Get("TUTORIAL_TREASURE_CHEST_TITLE");
     dialog.body = Localization.Get("TUTORIAL_TREASURE_CHEST_BODY");
     dialog.onClose += () => {
-      // Set(1) is used here while the other rewards use Acuire.
+      // Set(1) is used here while the other rewards use Acquire.
       Linker.Get<Inventory>().enemyBooster.Set(1);
       Linker.Get<HeroStatusWidget>().Refresh();
       Dispose();
@@ -92,7 +92,7 @@ public class FieldItemTreasureChest : FieldItem {
     dialog.title = Localization.Get("TREASURE_CHEST_AD_TITLE_GIVE_DAILYBONUS");
     dialog.body = Localization.Get("TREASURE_CHEST_AD_BODY_GIVE_DAILYBONUS");
     dialog.onClose += () => {
-      Linker.Get<Inventory>().enemyBooster.Acuire(1);
+      Linker.Get<Inventory>().enemyBooster.Acquire(1);
       Linker.Get<HeroStatusWidget>().Refresh();
       Dispose();
     };
@@ -106,7 +106,7 @@ public class FieldItemTreasureChest : FieldItem {
     dialog.body = string.Format(Localization.Get("TREASURE_CHEST_GIVE_ENEMY_BODY"), count);
     dialog.onClose += () => {
       for (int i=0; i<count; i++) {
-        Linker.Get<EnemyManager>().AddEnemyByRnadom();
+        Linker.Get<EnemyManager>().AddEnemyByRandom();
       }
       Dispose();
     };
@@ -133,7 +133,7 @@ public class FieldItemTreasureChest : FieldItem {
     dialog.title = Localization.Get("TREASURE_CHEST_GIVE_ENEMYBOOSTER_TITLE");
     dialog.body = string.Format(Localization.Get("TREASURE_CHEST_GIVE_ENEMYBOOSTER_BODY"), count);
     dialog.onClose += () => {
-      Linker.Get<Inventory>().enemyBooster.Acuire(count);
+      Linker.Get<Inventory>().enemyBooster.Acquire(count);
       Linker.Get<HeroStatusWidget>().Refresh();
       Dispose();
     };
@@ -163,7 +163,7 @@ public class FieldItemTreasureChest : FieldItem {
     dialog.body = string.Format(Localization.Get("TREASURE_CHEST_GIVE_ENEMY_BODY"), count);
     dialog.onClose += () => {
       for (int i=0; i<count; i++) {
-        Linker.Get<EnemyManager>().AddEnemyByRnadom();
+        Linker.Get<EnemyManager>().AddEnemyByRandom();
       }
       Dispose();
     };

@@ -4,7 +4,7 @@ using UnityEngine;
 /// Shows level, experience and booster counts, and spends or buys enemy boosters.
 /// </summary>
 public class HeroStatusWidget : MonoBehaviour{
-    public UILabel _levelValueLavel;
+    public UILabel _levelValueLabel;
     public UILabel  _expValueLabel;
     public UILabel _enemyBoosterCountLabel;
     public UISprite gainExpIconSprite;
@@ -40,7 +40,7 @@ public class HeroStatusWidget : MonoBehaviour{
 
     public void Refresh () {
         // Level at or above the maximum shows "Max" instead of a number.
-        _levelValueLavel.text = _hero.level >= Constants.Level.max? "Max": _hero.level.ToString();
+        _levelValueLabel.text = _hero.level >= Constants.Level.max? "Max": _hero.level.ToString();
         var totalExp = LevelUpManager.levelTotalExp;
 
         // The "0,0" format would print a lone zero as "00", so zero is written out explicitly.

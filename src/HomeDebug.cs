@@ -61,9 +61,9 @@ public class HomeDebug : MonoBehaviour {
             );
             var perLine = 5;
             // Groups levels into rows of five: levels 1–5 in group 0, 6–10 in group 1.
-            foreach (var gouped in Enumerable.Range(1, Constants.Level.max).GroupBy(i => (i -1) / perLine)) {
+            foreach (var grouped in Enumerable.Range(1, Constants.Level.max).GroupBy(i => (i -1) / perLine)) {
                 panel.controls.Add(
-                    new DebugGUI.ListBox(string.Empty, gouped.Select(i => new DebugGUI.ListBoxOption("Lv." + i, i)).ToArray(),
+                    new DebugGUI.ListBox(string.Empty, grouped.Select(i => new DebugGUI.ListBoxOption("Lv." + i, i)).ToArray(),
                         (DebugGUI.ListBoxOption opt) => {
                             var heroModel = Models.Get<HeroModel>();
                             heroModel.level = (int)opt.value;
@@ -94,7 +94,7 @@ public class HomeDebug : MonoBehaviour {
             panel.controls.Add(
             new DebugGUI.Button(
                 "EnemyBooster 50個", () => {
-                    Linker.Get<Inventory>().enemyBooster.Acuire(50);
+                    Linker.Get<Inventory>().enemyBooster.Acquire(50);
                     Linker.Get<HeroStatusWidget>().Refresh();
                 }
             )
@@ -110,7 +110,7 @@ public class HomeDebug : MonoBehaviour {
                             }
                             // Upgrades every placed dish 100 times; empty holders are skipped.
                             for (int i = 0; 100 > i; i++) {
-                                holder.dish.UpGrade();
+                                holder.dish.Upgrade();
                             }
                         }
                     }

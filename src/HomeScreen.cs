@@ -51,7 +51,7 @@ public class HomeScreen : MonoBehaviour, IState
 		
 		// すずめの設定
 		enemyManager.didSpawnEnemy += DidSpawnEnemy;
-		enemyManager.didKillEnemy += DidKilledEnemy;
+		enemyManager.didKillEnemy += DidKillEnemy;
 		enemyManager.onEnemyEntering += OnEnemyEntering;
 		enemyManager.onEnemyExiting += OnEnemyExiting;
 		
@@ -241,7 +241,7 @@ public class HomeScreen : MonoBehaviour, IState
 		// nop
 	}
 	
-	void DidKilledEnemy (Enemy enemy)
+	void DidKillEnemy (Enemy enemy)
 	{
 		// Counts the kill per enemy kind and in total, then asks the staff to put out a new dish.
 		Linker.Get<Enemies>().AddDefeatCount(enemy.metadata);
@@ -378,7 +378,7 @@ public class HomeScreen : MonoBehaviour, IState
 			if (Models.Get<TutorialModel>().current > TutorialModel.Steps.Levelup20) {
 				// レビュー
 				if (!Linker.Get<Reviews>().neverShow) {
-				var givable = !Linker.Get<Reviews>().givedReward;
+				var givable = !Linker.Get<Reviews>().rewardGiven;
 				Linker.Get<Reviews>().Show("levelup", givable);
 				}
 			}
@@ -439,16 +439,16 @@ public class HomeScreen : MonoBehaviour, IState
 	void OnCloseReview (object sender, Reviews.ReviewEventArgs args)
 	{
 		// Never or Confirmed both stop future prompts. The reward is given only on Confirmed when
-		// the prompt offered it, and givedReward then stops later prompts from offering one.
+		// the prompt offered it, and rewardGiven then stops later prompts from offering one.
 		if (args.response == ReviewRequestWindow.UserResponse.Never
 		    || args.response == ReviewRequestWindow.UserResponse.Confirmed) {
 			Linker.Get<Reviews>().neverShow = true;
 		}
 		if (args.response == ReviewRequestWindow.UserResponse.Confirmed
 		    && args.giveReward) {
-			Linker.Get<Inventory>().enemyBooster.Acuire(1);
+			Linker.Get<Inventory>().enemyBooster.Acquire(1);
 			Linker.Get<HeroStatusWidget>().Refresh();
-			Linker.Get<Reviews>().givedReward = true;
+			Linker.Get<Reviews>().rewardGiven = true;
 		}
 	}
 	

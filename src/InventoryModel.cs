@@ -12,7 +12,7 @@ public class InventoryModel : MonoBehaviour, IModel
         public int count;
         public bool isTemporary;
 
-        public void Acuire(int n)
+        public void Acquire(int n)
         {
             count += n;
         }

@@ -41,16 +41,16 @@ public class PurchaseProducts : MonoBehaviour
         {
             // Booster products add to the existing count, so repeated purchases stack.
             case "enemy_booster_1":
-                enemyBooster.Acuire(4);
+                enemyBooster.Acquire(4);
                 break;
             case "enemy_booster_2":
-                enemyBooster.Acuire(10);
+                enemyBooster.Acquire(10);
                 break;
             case "enemy_booster_3":
-                enemyBooster.Acuire(40);
+                enemyBooster.Acquire(40);
                 break;
             case "enemy_booster_4":
-                enemyBooster.Acuire(100);
+                enemyBooster.Acquire(100);
                 break;
             // Ticket products set the count to 1 rather than adding, so buying again while holding
             // one leaves a single ticket.

@@ -25,13 +25,13 @@ public class Reviews : MonoBehaviour {
 	private CountModel _countModel;
 	private ReviewEventArgs _args;
 	private bool _isWebSettingActive;
-	private bool _giveRward = false;
+	private bool _giveReward = false;
 
 	public bool neverShow {
 		get { return _countModel.Select(NEVER_SHOW_KEY).count == 1; }
 		set { _countModel.Select(NEVER_SHOW_KEY).count = value ? 1 : 0; }
 	}
-	public bool givedReward {
+	public bool rewardGiven {
 		get { return _countModel.Select(JUMP_REVIEW_REWARD).count == 1; }
 		set { _countModel.Select(JUMP_REVIEW_REWARD).count = value ? 1 : 0; }
 	}
@@ -85,7 +85,7 @@ public class Reviews : MonoBehaviour {
 	}
 	public void Show(string key, bool withReward=false) {
 		// This is stored before the check so OnClose can read it. A later Show call overwrites it.
-		_giveRward = withReward;
+		_giveReward = withReward;
 		var result = CheckShow(key);
 		if (Debug.isDebugBuild) {
 			Debug.Log("ReviewRequest: key=" + key + " , show=" + result);
@@ -131,8 +131,8 @@ public class Reviews : MonoBehaviour {
 		args.show = true;
 		args.response = request.response;
 		// giveReward is taken from the latest Show call, not from the request being closed.
-		if (_giveRward) {
-			args.giveReward = _giveRward;
+		if (_giveReward) {
+			args.giveReward = _giveReward;
 		}
 		this.onClose(this, args);
 	}

@@ -3,12 +3,12 @@ using UnityEngine;
 
 /// <summary>
 /// Share button. On click, onPosting listeners fill texture and message; the message is then
-/// posted, with the texture when there is one, and the result is reported by OnPostSucceded or
+/// posted, with the texture when there is one, and the result is reported by OnPostSucceeded or
 /// OnPostFailed.
 /// </summary>
 public class SNSButton : MonoBehaviour {
 	public event EventHandler onPosting = delegate {};
-	public event Action OnPostSucceded = delegate {};
+	public event Action OnPostSucceeded = delegate {};
 	public event Action OnPostFailed = delegate {};
 
 	public Texture2D texture { get; set; }
@@ -28,7 +28,7 @@ public class SNSButton : MonoBehaviour {
 
 	void OnPosted(bool success) {
 		if (success) {
-			OnPostSucceded();
+			OnPostSucceeded();
 		} else {
 			OnPostFailed();
 		}

@@ -64,7 +64,7 @@ public class Staff : Character, IAnimatable
 		if (holder != null) {
 			dishTable.Cook(holder).PlayPutAnimation();
 		} else {
-			dishTable.SelectLowRankDishHolder().dish.UpGrade();
+			dishTable.SelectLowRankDishHolder().dish.Upgrade();
 		}
 		Speak("put_dish");
 	}

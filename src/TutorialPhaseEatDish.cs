@@ -74,13 +74,13 @@ public class TutorialPhaseEatDish : MonoBehaviour, IState, ITutorialPhase
 		var dialog = Linker.Get<AppDialogs>().root.Show<MessageDialog>("Message Dialog");
 		dialog.title = Localization.Get("Tutorial");
 		dialog.body = Localization.Get("Tutorial Eat Dish");
-		dialog.onClose += EetStart;
+		dialog.onClose += EatStart;
 		
 		// _dialog is set here so the check in Update stays off while this dialog is open.
 		_dialog = dialog.gameObject;
 	}
 	
-	void EetStart ()
+	void EatStart ()
 	{
 		_tutorialArrow.Show();
 		_tutorialArrow.SetPosition(_targetHolder.transform.position);

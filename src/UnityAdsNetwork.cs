@@ -42,9 +42,9 @@ public class UnityAdsNetwork : MonoBehaviour {
 	/// Only logs an error when a GameObject named "UnityAds" exists. Nothing is removed.
 	/// </summary>
 	void EnsureNotExistsGameObjectWithNameUnityAds() {
-		var unityracGameObject = GameObject.Find("UnityAds");
-		if (unityracGameObject) {
-			Debug.LogError("Should be deleted the 'UnityAds' GameObject!", unityracGameObject);
+		var unityAdsGameObject = GameObject.Find("UnityAds");
+		if (unityAdsGameObject) {
+			Debug.LogError("Should be deleted the 'UnityAds' GameObject!", unityAdsGameObject);
 		}
 	}
 

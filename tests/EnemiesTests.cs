@@ -51,7 +51,7 @@ public class EnemiesTests : GameTest
 		StartAfterTutorial();
 		var area = Get<HomeFieldManager>().field.movableArea;
 		area.transform.position += new Vector3(0f, 0.9f, 1f);
-		var enemy = manager.AddEnemyByRnadom();
+		var enemy = manager.AddEnemyByRandom();
 		var entered = Vector3.zero;
 		enemy.stateManager.stateChanged += (sender, args) => {
 			if (args.from == "Enter") {
@@ -105,7 +105,7 @@ public class EnemiesTests : GameTest
 
 		var dog = Kind("Dog");
 		Assert.Equal(Constants.Enemy.normalSpawnRate(3), dog.spawnRate);
-		Get<Inventory>().gainRarityTicket.Acuire(1);
+		Get<Inventory>().gainRarityTicket.Acquire(1);
 		Assert.Equal(Constants.Enemy.gainedSpawnRate(3), dog.spawnRate);
 		Assert.Equal(7, kindsAt(16).Length);
 	}
@@ -201,7 +201,7 @@ public class EnemiesTests : GameTest
 		Assert.Empty(manager.enemies);
 
 		var before = manager.AddEnemy(Kind("Pigeon"));
-		inventory.enemyBooster.Acuire(1);
+		inventory.enemyBooster.Acquire(1);
 		Run(booster);
 		Assert.Equal(0, inventory.enemyBooster.count);
 		// The wave takes the place of the enemies on the field, in the save too.

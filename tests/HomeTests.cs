@@ -121,7 +121,7 @@ public class HomeTests : GameTest
 	public void DefeatingAnEnemyMakesTheStaffPutADish ()
 	{
 		StartHome();
-		var enemy = Get<EnemyManager>().AddEnemyByRnadom();
+		var enemy = Get<EnemyManager>().AddEnemyByRandom();
 		for (var i = 0; i < 50 && enemy.stateManager.currentStateName == "Enter"; i++) {
 			Run("wait 0.1");
 		}
@@ -135,7 +135,7 @@ public class HomeTests : GameTest
 	public void FullTablesUpgradeTheLowestDishAndCaloriesDoubleWithATicketAndAgainAfterTheFirstRound ()
 	{
 		StartHome(16, Constants.Level.CalcRequiredTotalExpFor(16));
-		Get<Inventory>().gainExpTicket.Acuire(1);
+		Get<Inventory>().gainExpTicket.Acquire(1);
 		var dishes = Enumerable.Range(0, 3).Select(i => PutDish()).ToArray();
 		Assert.Equal("40kc", dishes[0].calorieLabel.text);
 

@@ -15,7 +15,7 @@ public class ModelsTests : GameTest
 	public void CountsAndUnlocksAreSavedToTheFileAndLoadedBack ()
 	{
 		StartAfterTutorial();
-		Models.Get<CountModel>().Select("m/coins").Acuire(5);
+		Models.Get<CountModel>().Select("m/coins").Acquire(5);
 		var temporary = Models.Get<CountModel>().Select("m/temporary");
 		temporary.isTemporary = true;
 		temporary.Set(9);
@@ -43,7 +43,7 @@ public class ModelsTests : GameTest
 		var item = counts.Select("m/coins");
 		Assert.Same(item, counts.Select("m/coins"));
 		Assert.Equal(0, item.count);
-		item.Acuire(3);
+		item.Acquire(3);
 		item.Up(2);
 		Assert.ThrowsAny<Exception>(() => item.Consume(6));
 		Assert.Equal(5, item.count);

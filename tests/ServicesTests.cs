@@ -54,7 +54,7 @@ public class ServicesTests : GameTest
 	public void ReviewRateOffersNoRewardOnceOneWasGiven ()
 	{
 		StartAfterTutorial();
-		Get<Reviews>().givedReward = true;
+		Get<Reviews>().rewardGiven = true;
 		var before = boosters;
 		var window = Enter();
 		Assert.DoesNotContain("\n", window.messageLabel.text);
@@ -70,7 +70,7 @@ public class ServicesTests : GameTest
 		try {
 			StartAfterTutorial();
 			Get<Reviews>().neverShow = true;
-			Get<Reviews>().givedReward = true;
+			Get<Reviews>().rewardGiven = true;
 			Models.Get<CountModel>().Select("Review/levelup").Set(5);
 			Restart();
 			Run("step 3");
@@ -80,7 +80,7 @@ public class ServicesTests : GameTest
 			Start();
 			Run("step 3");
 			Assert.False(Get<Reviews>().neverShow);
-			Assert.False(Get<Reviews>().givedReward);
+			Assert.False(Get<Reviews>().rewardGiven);
 			Assert.Equal(5, Models.Get<CountModel>().Select("Review/levelup").count);
 		} finally {
 			App.status.bundleVersion = version;

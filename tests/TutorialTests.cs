@@ -141,7 +141,7 @@ public class TutorialTests : GameTest
 		Run("step 3", "wait 5", "tap 0 0", "step");
 		Run("wait 4", "tap 0 0", "wait 4", "tap 0 0", "wait 4", "tap 0 0", "wait 1");
 		Assert.Equal("Enter Hero", phase);
-		var enemy = Get<EnemyManager>().AddEnemyByRnadom();
+		var enemy = Get<EnemyManager>().AddEnemyByRandom();
 		Until(() => Dialog() != null);
 		Run(ok, "wait 1");
 		Assert.Same(enemy, Get<EnemyManager>().enemies.Single());

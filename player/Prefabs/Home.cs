@@ -76,7 +76,7 @@ public static partial class Prefabs
 		var status = Build.Linked<HeroStatusWidget>("Hero Status Widget", t);
 		var s = status.transform;
 		s.localPosition = new Vector3(0f, 440f, 0f);
-		status._levelValueLavel = HomeLabel("Level", s, -250f, 0f);
+		status._levelValueLabel = HomeLabel("Level", s, -250f, 0f);
 		status._expValueLabel = HomeLabel("Exp", s, -80f, 0f);
 		status._enemyBoosterCountLabel = HomeLabel("Enemy Booster Count", s, 260f, 0f);
 		status.gainExpIconSprite = HomeSprite("Gain Exp Icon", s, 60f, 0f, 200);

@@ -1,9 +1,9 @@
 using UnityEngine;
 
 /// <summary>
-/// Female is 0, so default(GoogleGenger) is Female.
+/// Female is 0, so default(GoogleGender) is Female.
 /// </summary>
-public enum GoogleGenger : int {
+public enum GoogleGender : int {
 	Unknown = 0x002,
 	Male = 0x001,
 	Female = 0x000
