@@ -31,12 +31,12 @@ public class Audios : MonoBehaviour {
 	public static GameObject PlayHomeBGM(int order) {
 		var bgm = PlayBGM("BGM Home " + order);
 		if (bgm == null) {
-			var tmp = order;
+			var lowerOrder = order;
 			// Steps down through lower orders until one loads; for example, order 3 tries 3, then
 			// 2, then 1, and gives null after 1.
-			while (bgm == null && tmp > 1) {
-				tmp--;
-				bgm = PlayBGM("BGM Home " + tmp);
+			while (bgm == null && lowerOrder > 1) {
+				lowerOrder--;
+				bgm = PlayBGM("BGM Home " + lowerOrder);
 			}
 		}
 		return bgm;

@@ -102,14 +102,14 @@ public class BootScreen : MonoBehaviour
 			savedTimeStr = DateTimeSerializer.Serialize(DateTime.Today.AddSeconds(-1)).ToString();
 		}
 		
-		var lastPlayTime = DateTimeSerializer.Deserialize(savedTimeStr);
-		var nowPlayTime = DateTime.Today;
+		var lastGivenTime = DateTimeSerializer.Deserialize(savedTimeStr);
+		var today = DateTime.Today;
 		
 		const int givenCount = 1;
 		
 		// The saved time is DateTime.Now from the last grant, while the comparison uses midnight
 		// today. So the booster is given again on the first launch of each later day.
-		if (lastPlayTime > nowPlayTime) {
+		if (lastGivenTime > today) {
 			return;
 		}
 		else {

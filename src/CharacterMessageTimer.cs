@@ -14,13 +14,13 @@ public class CharacterMessageTimer : MonoBehaviour {
     /// <summary>
     /// Starting again replaces any pending message; only the latest one is sent.
     /// </summary>
-    public void StartCount(string message, float to) {
+    public void StartCount(string message, float seconds) {
         if(timer != null) {
             timer.Stop();
         }
 
         _message = message;
-        timer = CountDownTimer.StartNew(to, time);
+        timer = CountDownTimer.StartNew(seconds, time);
         enabled = true;
     }
 

@@ -46,9 +46,9 @@ public class ChasableProvider : MonoBehaviour {
         chaser.Chase(t);
     }
 
-    public void Freeze(bool yes) {
+    public void Freeze(bool frozen) {
         // Freezing only stops new hand-offs; the current chase continues.
-        enabled = !yes;
+        enabled = !frozen;
     }
 
     /// <summary>

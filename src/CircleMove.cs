@@ -6,7 +6,7 @@ public class CircleMove : MonoBehaviour
 	public Vector3 center;
 	public float r = 0.5f;
 	
-	float _t;
+	float _angle;
 	
 	float speed = 1f;
 	
@@ -20,14 +20,14 @@ public class CircleMove : MonoBehaviour
 	
     void Update()
     {
-		// Mathf.Cos and Mathf.Sin take radians, so _t is used as an angle in radians and speed is
-		// radians per second; it wraps at a full turn.
-		var rad = _t % (2f * Mathf.PI);
+		// Mathf.Cos and Mathf.Sin take radians, so _angle is in radians and speed is radians per
+		// second; it wraps at a full turn.
+		var rad = _angle % (2f * Mathf.PI);
 		var x = center.x + r * Mathf.Cos(rad);
 		var y = center.y + r * Mathf.Sin(rad);
 		target.position = new Vector3(x, y, target.position.z);
 		
 		// Subtracting makes the target circle clockwise around center at a radius of r.
-		_t -= speed * Time.deltaTime;
+		_angle -= speed * Time.deltaTime;
     }
 }

@@ -83,13 +83,13 @@ public class CountModel : MonoBehaviour, IModel
 	{
 		var dict = o as IDictionary;
 
-        var tmp_items = dict["items"] as IList;
+        var savedItems = dict["items"] as IList;
 
-        foreach(var o2 in tmp_items)
+        foreach(var itemData in savedItems)
         {
-            var inventoryItem = new Item();
-            inventoryItem.Load(o2);
-            items.Add(inventoryItem);
+            var item = new Item();
+            item.Load(itemData);
+            items.Add(item);
         }
     }
 

@@ -215,8 +215,8 @@ public class EnemyManager : MonoBehaviour {
 
     // Weighted pick: with rates 1, 3 and 6 and a dice of 2.5, the running sums 1, 4, 10 choose the
     // second entry.
-    float summary = validMetadatas.Select((m) => m.spawnRate).Sum();
-    float dice = UnityEngine.Random.Range(0f, summary);
+    float totalRate = validMetadatas.Select((m) => m.spawnRate).Sum();
+    float dice = UnityEngine.Random.Range(0f, totalRate);
     float current = 0f;
     foreach (var metadata in validMetadatas) {
       current += metadata.spawnRate;
@@ -242,10 +242,10 @@ public class EnemyManager : MonoBehaviour {
     } else {
       prefab = Resources.Load<GameObject>(PREFAB_DIR + "/" + metadata.prefab);
     }
-    GameObject gameObject = Instantiate(prefab) as GameObject;
-    gameObject.transform.parent = _homeFieldManager.field.movableArea.transform;
+    GameObject enemyObject = Instantiate(prefab) as GameObject;
+    enemyObject.transform.parent = _homeFieldManager.field.movableArea.transform;
 
-    Enemy enemy = gameObject.GetComponent<Enemy>();
+    Enemy enemy = enemyObject.GetComponent<Enemy>();
     enemy.metadata = metadata;
     enemy.movableArea = _homeFieldManager.field.movableArea;
     enemy.willKilled += OnKillEnemy;
@@ -263,7 +263,7 @@ public class EnemyManager : MonoBehaviour {
       enemy.cache.position = _homeFieldManager.field.SelectEnemySpawnPoint();
       _enemies.AddEnemyCache(enemy);
     }
-    gameObject.transform.localScale = enemy.cache.localScale;
+    enemyObject.transform.localScale = enemy.cache.localScale;
     enemy.transform.position = enemy.cache.position;
 
     didSpawnEnemy(enemy);

@@ -47,18 +47,18 @@ public class FieldItemGomi : FieldItem, ITouchable {
     // if the throw does not finish.
     Linker.Get<FieldItems>().RemoveFieldItemCache(this);
 
-    GameObject gameObject = Instantiate(Resources.Load<GameObject>("Home/Sensitivity Popup")) as GameObject;
-    gameObject.transform.parent = transform.parent;
-    gameObject.transform.localScale = Vector3.one;
-    gameObject.transform.position = transform.position;
-    SensitivityPopup popup = gameObject.GetComponent<SensitivityPopup>();
+    GameObject popupObject = Instantiate(Resources.Load<GameObject>("Home/Sensitivity Popup")) as GameObject;
+    popupObject.transform.parent = transform.parent;
+    popupObject.transform.localScale = Vector3.one;
+    popupObject.transform.position = transform.position;
+    SensitivityPopup popup = popupObject.GetComponent<SensitivityPopup>();
     popup.sensitivity = Constants.Sensitivity.gainPickupGomi;
 
     // The Shooter is added to this item's own object, not the popup object made above.
-    Shooter shooter = base.gameObject.AddComponent<Shooter>();
+    Shooter shooter = gameObject.AddComponent<Shooter>();
     GomiBox gomiBox = Linker.Get<GomiBox>();
     shooter.onFinish += OnFinishShoot;
-    shooter.Shoot(base.gameObject, gomiBox.topPosition, 0.4f);
+    shooter.Shoot(gameObject, gomiBox.topPosition, 0.4f);
 
     StateHopping();
     Linker.Get<SensitivityGauge>().AnimateUpdate();

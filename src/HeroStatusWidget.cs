@@ -9,13 +9,13 @@ public class HeroStatusWidget : MonoBehaviour{
     public UILabel _enemyBoosterCountLabel;
     public UISprite gainExpIconSprite;
     public UISprite gainRarityIconSprite;
-    HeroModel _hero;
+    HeroModel _heroModel;
     Inventory _inventory;
     PurchaseProducts _purchaseProducts;
     long _totalExp;
 
     void Awake () {
-        _hero = Models.Get<HeroModel>();
+        _heroModel = Models.Get<HeroModel>();
         _inventory = Linker.Get<Inventory>();
         _purchaseProducts = Linker.Get<PurchaseProducts>();
         _purchaseProducts.onApplied += OnApplied;
@@ -33,21 +33,21 @@ public class HeroStatusWidget : MonoBehaviour{
     void Update () {
         // Polls total experience each frame and redraws only when it changed since the last
         // Refresh.
-        if (_hero.totalExp != _totalExp) {
+        if (_heroModel.totalExp != _totalExp) {
             Refresh();
         }
     }
 
     public void Refresh () {
         // Level at or above the maximum shows "Max" instead of a number.
-        _levelValueLabel.text = _hero.level >= Constants.Level.max? "Max": _hero.level.ToString();
+        _levelValueLabel.text = _heroModel.level >= Constants.Level.max? "Max": _heroModel.level.ToString();
         var totalExp = LevelUpManager.levelTotalExp;
 
         // The "0,0" format would print a lone zero as "00", so zero is written out explicitly.
         var totalExpText = totalExp == 0? "0": totalExp.ToString("0,0");
         _expValueLabel.text = totalExpText +" / "+ LevelUpManager.levelRequiredTotalExp.ToString("0,0");
         _enemyBoosterCountLabel.text = "x" + _inventory.enemyBooster.count;
-        _totalExp = _hero.totalExp;
+        _totalExp = _heroModel.totalExp;
         // Tickets with no count are dimmed to 60% grey.
         gainExpIconSprite.color = _inventory.gainExpTicket.count > 0 ? Color.white : new Color(0.6f, 0.6f, 0.6f, 1f);
         gainRarityIconSprite.color = _inventory.gainRarityTicket.count > 0 ? Color.white : new Color(0.6f, 0.6f, 0.6f, 1f);

@@ -424,10 +424,10 @@ public class HomeScreen : MonoBehaviour, IState
 		_appDialogs.root.Clear();
 	}
 	
-	void SetLockButtons (bool yes)
+	void SetLockButtons (bool locked)
 	{
 		foreach (var item in ScreenChangeButton.list) {
-			if (yes) {
+			if (locked) {
 				// This screen is passed as the owner when it locks and unlocks each button.
 				item.locker.Lock(this);
 			} else {

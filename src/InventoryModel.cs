@@ -66,12 +66,12 @@ public class InventoryModel : MonoBehaviour, IModel
 	{
 		var dict = o as IDictionary;
 
-        var tmp_items = dict["countables"] as IList;
+        var savedItems = dict["countables"] as IList;
 
-        foreach(var o2 in tmp_items)
+        foreach(var itemData in savedItems)
         {
             var inventoryItem = new CountableItem();
-            inventoryItem.Load(o2);
+            inventoryItem.Load(itemData);
             countables.Add(inventoryItem);
         }
     }

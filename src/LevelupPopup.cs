@@ -28,15 +28,15 @@ public class LevelupPopup : MonoBehaviour
 			item.alpha = 0f;
 		}
 		
-		var x = 100f;
-		var delay = 0;
+		var startY = 100f;
+		var index = 0;
 		foreach (var label in labels) {
-			label.transform.localPosition = new Vector3(0f, x, 0f);
+			label.transform.localPosition = new Vector3(0f, startY, 0f);
 			iTween.MoveTo(label.gameObject, iTween.Hash(
 				"position", Vector3.zero,
 				"time", moveDuration,
 				"islocal", true,
-				"delay", delay * moveDelay,
+				"delay", index * moveDelay,
 				"onstart", "OnStartMove",
 				"onstartparams", label,
 				"onstarttarget", gameObject,
@@ -45,7 +45,7 @@ public class LevelupPopup : MonoBehaviour
 				"oncompletetarget", gameObject,
 				"easetype", moveEase
 			));
-			++delay;
+			++index;
 		}
 	}
 	

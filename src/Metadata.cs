@@ -30,7 +30,7 @@ public class Metadatas : MonoBehaviour
         }
     }
 
-    Dictionary<Type, List<Metadata>> characterMetadatas;
+    Dictionary<Type, List<Metadata>> metadatasByType;
 
     /// <summary>
     /// Must run before GetMetadatas or SeekAssignables, which read the dictionary this builds.
@@ -45,22 +45,22 @@ public class Metadatas : MonoBehaviour
     void _Load(bool showLog)
     {
         // Rebuilt from scratch on each call, so reloading drops any previous entries.
-        characterMetadatas = new Dictionary<Type, List<Metadata>>();
+        metadatasByType = new Dictionary<Type, List<Metadata>>();
         var directory = "Metadatas";
         var metadatas = Resources.LoadAll<Metadata>(directory);
         foreach (var m in metadatas)
         {
             // Grouped by exact runtime type, so subclasses land in their own lists.
             var type = m.GetType();
-            if(!characterMetadatas.ContainsKey(type))
+            if(!metadatasByType.ContainsKey(type))
             {
-                characterMetadatas.Add(type, new List<Metadata>());
+                metadatasByType.Add(type, new List<Metadata>());
             }
-            characterMetadatas[type].Add(m);
+            metadatasByType[type].Add(m);
         }
         if (Debug.isDebugBuild && showLog)
         {
-            foreach (var type in characterMetadatas)
+            foreach (var type in metadatasByType)
             {
                 Debug.Log("loaded. " + type.Key + "\n " + string.Join(", ", type.Value.Select(d => d.name).ToArray()));
             }
@@ -93,11 +93,11 @@ public class Metadatas : MonoBehaviour
     /// </summary>
     public static IEnumerable<T> GetMetadatas<T>() where T : Metadata
     {
-        if (!instance.characterMetadatas.ContainsKey(typeof(T)))
+        if (!instance.metadatasByType.ContainsKey(typeof(T)))
             yield return null;
         else
         {
-            foreach(var m in instance.characterMetadatas[typeof(T)])
+            foreach(var m in instance.metadatasByType[typeof(T)])
                 yield return m as T;
         }
     }
@@ -108,11 +108,11 @@ public class Metadatas : MonoBehaviour
     public static IEnumerable<T> SeekAssignables<T>() where T : Metadata
     {
         var baseType = typeof(T);
-        foreach(var type in instance.characterMetadatas.Keys)
+        foreach(var type in instance.metadatasByType.Keys)
         {
             if (!baseType.IsAssignableFrom(type))
                 continue;
-            foreach (var m in instance.characterMetadatas[type])
+            foreach (var m in instance.metadatasByType[type])
                 yield return m as T;
         }
     }

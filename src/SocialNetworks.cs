@@ -22,14 +22,13 @@ public class SocialNetworks : MonoBehaviour {
 	}
 
 	public string MakeCharacterDetailShareMessage(CharacterMetadata metadata) {
-		string ament = Localization.Get("STATUS_SNS_POST_MESSAGE");
-		return string.Format(ament, metadata.localizedDisplayName, _heroModel.totalExp.ToString("0,0"), Constants.Sns.applicationUrl);
+		string format = Localization.Get("STATUS_SNS_POST_MESSAGE");
+		return string.Format(format, metadata.localizedDisplayName, _heroModel.totalExp.ToString("0,0"), Constants.Sns.applicationUrl);
 	}
 
 	public string MakeDiscoverEnemyShareMessage(EnemyMetadata metadata) {
-		string ament = null;
-		ament = Localization.Get("SNS_POST_MESSAGE_DISCOVER_ENEMY");
-		return string.Format(ament, metadata.localizedDisplayName, Constants.Sns.applicationUrl);
+		string format = Localization.Get("SNS_POST_MESSAGE_DISCOVER_ENEMY");
+		return string.Format(format, metadata.localizedDisplayName, Constants.Sns.applicationUrl);
 	}
 
 	//--------------------------

@@ -6,7 +6,7 @@ public class StoreInitializer : MonoBehaviour {
 
 	void Start() {
 		GameObject androidState = store.ChangeState("Android", null);
-		AndroidStore androidCore = androidState.GetComponent<AndroidStore>();
-		androidCore.productIds = Constants.Purchase.productIds.ToArray();
+		AndroidStore androidStore = androidState.GetComponent<AndroidStore>();
+		androidStore.productIds = Constants.Purchase.productIds.ToArray();
 	}
 }

@@ -37,7 +37,7 @@ public class StoryWordManager : MonoBehaviour {
 	[SerializeField] UIWidget widget;
 	[SerializeField] UILabel labelPrefab;
 
-	int useLabelLength;
+	int usedLabelCount;
 	bool showWordUnits;
 
 	List<UILabel> labels = new List<UILabel>();
@@ -45,7 +45,7 @@ public class StoryWordManager : MonoBehaviour {
 
 	public bool IsAllVisible {
 		get {
-			return useLabelLength == 0 || labels[useLabelLength - 1].gameObject.activeSelf;
+			return usedLabelCount == 0 || labels[usedLabelCount - 1].gameObject.activeSelf;
 		}
 	}
 
@@ -114,7 +114,7 @@ public class StoryWordManager : MonoBehaviour {
 		Stack<KeyValuePair<System.Type, object>> stack = new Stack<KeyValuePair<System.Type, object>>();
 		int index = 0;
 		Match match = matches.Count == 0 ? null : matches.Dequeue();
-		useLabelLength = 0;
+		usedLabelCount = 0;
 		for (int i = 0; i < text.Length;) {
 			if (match != null && i == match.Index) {
 				char first = text[i + 1];
@@ -143,22 +143,22 @@ public class StoryWordManager : MonoBehaviour {
 			} else {
 				SetWord(index++, text[i].ToString(), color, size);
 				i++;
-				useLabelLength++;
+				usedLabelCount++;
 			}
 		}
 	}
 
 	void Reposition() {
 		List<Line> lines = new List<Line>();
-		Vector3 leftTop = widget.localCorners[(int)UIWidget.Pivot.TopLeft];
-		Vector3 rightBottom = widget.localCorners[2];
-		float pos = leftTop.x;
+		Vector3 bottomLeft = widget.localCorners[0];
+		Vector3 topRight = widget.localCorners[2];
+		float pos = bottomLeft.x;
 		Line line = new Line();
 		foreach (UILabel label in GetComponentsInChildren<UILabel>(true)) {
-			if (pos + label.width > rightBottom.x) {
+			if (pos + label.width > topRight.x) {
 				lines.Add(line);
 				line = new Line();
-				pos = leftTop.x;
+				pos = bottomLeft.x;
 			}
 			label.transform.localPosition = new Vector3(pos, 0.0f, 0.0f);
 			line.Add(label);
@@ -190,13 +190,13 @@ public class StoryWordManager : MonoBehaviour {
 
 	public void ShowAll() {
 		StopCoroutine("ShowWordUnits");
-		for (int i = 0; i < useLabelLength; i++) {
+		for (int i = 0; i < usedLabelCount; i++) {
 			labels[i].gameObject.SetActive(true);
 		}
 	}
 
 	IEnumerator ShowWordUnits() {
-		for (int i = 0; i < useLabelLength; i++) {
+		for (int i = 0; i < usedLabelCount; i++) {
 			labels[i].gameObject.SetActive(true);
 			yield return new WaitForSeconds(showWordWaitTime);
 		}

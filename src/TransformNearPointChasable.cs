@@ -15,7 +15,7 @@ public class TransformNearPointChasable : IChasable {
     /// </summary>
     public float updateInterval = 0.1f;
 
-    float _t;
+    float _lastUpdateTime;
     Vector3 _mostNearPoint;
 
     public TransformNearPointChasable(Transform targetTransform, Transform chaserTransform, params Vector3[] points) {
@@ -26,11 +26,11 @@ public class TransformNearPointChasable : IChasable {
 
     public Vector3 chasePosition {
         get {
-            if(_t > Time.time + updateInterval) {
+            if(_lastUpdateTime > Time.time + updateInterval) {
                 // 前回の情報を使用
                 return _mostNearPoint;
             }
-            _t = Time.time;
+            _lastUpdateTime = Time.time;
 
             Vector3 mostNearPoint = Vector3.zero;
             // With no points, the result is Vector3.zero.

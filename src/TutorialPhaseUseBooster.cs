@@ -59,7 +59,7 @@ public class TutorialPhaseUseBooster : MonoBehaviour, IState, ITutorialPhase
 		tutorialArrow.chaser.Chase(button.transform.position);
 	}
 	
-	void OnOpened ()
+	void OnBoosterUsed ()
 	{
 		var tutorialArrow = Linker.Get<TutorialArrow>();
 		tutorialArrow.Hide();
@@ -73,7 +73,7 @@ public class TutorialPhaseUseBooster : MonoBehaviour, IState, ITutorialPhase
 		if(!_completed && _enemyBooster.count == 0)
 		{
 			_completed = true;
-			OnOpened();
+			OnBoosterUsed();
 			StartCoroutine("ShowCompleteDialog");
 		}		
 	}

@@ -22,7 +22,7 @@ public static class TypeUtility
 			BindingFlags.NonPublic
 		);
 		
-		var members2 = new List<MemberInfo>();
+		var matches = new List<MemberInfo>();
 		
 		foreach(var member in members) {
 			var attrs = member.GetCustomAttributes(typeof(T_ATTRIBUTE), true);
@@ -30,10 +30,10 @@ public static class TypeUtility
 				continue;
 			}
 			
-			members2.Add(member);
+			matches.Add(member);
 		}
 		
-		return members2.ToArray();
+		return matches.ToArray();
 	}
 	
 	/// <summary>

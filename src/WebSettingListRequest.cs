@@ -11,7 +11,7 @@ public class WebSettingListRequest : MonoBehaviour {
 	/// Keeps the inner text of each table row as comma-separated cells and skips header rows. The
 	/// rows are joined with newlines into list.
 	/// </summary>
-	void Print(string text) {
+	void ParseList(string text) {
 		var reg = new Regex("<(tr)\\b[^>]*>(.*?)</\\1>", RegexOptions.Singleline | RegexOptions.IgnoreCase);
 		var matches = reg.Matches(text);
 		var texts = new List<string>();

@@ -26,7 +26,7 @@ public class ZucksInterstitial : MonoBehaviour {
 	[SerializeField]
 	private string hexColor = string.Empty;
 	
-	private int oldCallback = -1;
+	private int lastStatus = -1;
 	#endregion
 	
 	void Awake () {
@@ -75,7 +75,7 @@ public class ZucksInterstitial : MonoBehaviour {
 	/// </summary>
 	void Update () {
 		int status = interstitial.InterstitialCallback();
-		if (0 <= status && status != oldCallback) {
+		if (0 <= status && status != lastStatus) {
 			Debug.Log("ZucksInterstitial callback code: " + status);
 			switch (status) {
 				case 0:
@@ -99,7 +99,7 @@ public class ZucksInterstitial : MonoBehaviour {
 					}
 					break;
 			}
-			oldCallback = status;
+			lastStatus = status;
 		}
 	}
 }
