@@ -63,8 +63,7 @@ public class AdColonyRequest : MonoBehaviour
             retryCount--;
         }
 
-        var success = this._network.Show();
-        if (!success)
+        if (!this._network.Show())
         {
             this.Error("Failed Show");
         }
@@ -107,8 +106,7 @@ public class AdColonyRequest : MonoBehaviour
         }
 
         this.StopAllCoroutines();
-        var success = this._network.Show();
-        if (!success)
+        if (!this._network.Show())
         {
             this.Error("Failed Show");
         }

@@ -32,12 +32,7 @@ public class AndroidStore : MonoBehaviour, IStore {
 		}
 
 		public override string ToString() {
-			return string.Format("id={0},title={1},desc={2},price={3}", new object[] {
-				id,
-				title,
-				description,
-				price,
-			});
+			return string.Format("id={0},title={1},desc={2},price={3}", id, title, description, price);
 		}
 	}
 

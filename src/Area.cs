@@ -4,9 +4,6 @@ using UnityEngine;
 public class Area : MonoBehaviour {
 	Collider _collider;
 
-	public Area() {
-	}
-
 	void Awake() {
 		_collider = collider;
 	}

@@ -34,7 +34,6 @@ public class AutoFieldItemShooter : MonoBehaviour {
     }
 
     public void AutoShootStart() {
-        _interval = interval;
         // Restarts the countdown; Update calls this after each shot so throws keep repeating.
         _timer = CountDownTimer.StartNew(interval, ()=>Time.time);
         enabled = true;

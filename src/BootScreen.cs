@@ -34,8 +34,7 @@ public class BootScreen : MonoBehaviour
 	{
 		var lottery = new Lottery();
 		var heroes = Metadatas.GetMetadatas<HeroMetadata>().Where(meta => !meta.isLocked).ToArray();
-		var meta = lottery.ChooseOne<HeroMetadata>(heroes);
-		animator.characterMetadata = meta;
+		animator.characterMetadata = lottery.ChooseOne<HeroMetadata>(heroes);
 		animator.PlayAnimation("Walk", true, 1);
 	}
 	
@@ -62,8 +61,7 @@ public class BootScreen : MonoBehaviour
         Linker.Get<AdMobBanners>().Show("Common Bottom");
 
         CreateMenu();
-		var tutorialManager = Linker.Get<TutorialManager>();
-		tutorialManager.StartTutorial();
+		Linker.Get<TutorialManager>().StartTutorial();
 		
 	}
 	

@@ -24,8 +24,7 @@ public class CacheModel : MonoBehaviour, IModel
     {
         if (!_cacheDict.ContainsKey(key))
         {
-            var isSuccessLoad = LoadCaches<T>(key);
-            if(!isSuccessLoad)
+            if(!LoadCaches<T>(key))
             {
                 _cacheDict[key] = new List<Cache>();
             }
@@ -105,7 +104,6 @@ public class CacheModel : MonoBehaviour, IModel
     /// </summary>
     public void OnLoad(object source)
     {
-        var data = source as IDictionary;
-        _rawData = data;
+        _rawData = source as IDictionary;
     }
 }

@@ -33,15 +33,13 @@ public class CharacterSpeaker : MonoBehaviour {
     public void Speak(VoiceMetadata voiceMetadata) {
         Speak(voiceMetadata.text);
         if(voiceMetadata.hasAudio) {
-            var clip = voiceMetadata.LoadAudio();
-            CreateVoiceAudio(clip);
+            CreateVoiceAudio(voiceMetadata.LoadAudio());
         }
     }
 
     public void SpeakSoundOnly(VoiceMetadata voiceMetadata) {
         if(voiceMetadata.hasAudio) {
-            var clip = voiceMetadata.LoadAudio();
-            CreateVoiceAudio(clip);
+            CreateVoiceAudio(voiceMetadata.LoadAudio());
         }
     }
 

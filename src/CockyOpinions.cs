@@ -22,7 +22,6 @@ public class CockyOpinions {
     public string SelectRandom() {
         // The upper bound of Range is exclusive. The text needs at least one line, or indexing
         // throws.
-        int n = UnityEngine.Random.Range(0, texts.Length);
-        return texts[n];
+        return texts[UnityEngine.Random.Range(0, texts.Length)];
     }
 }

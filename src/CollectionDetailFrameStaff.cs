@@ -92,8 +92,7 @@ public class CollectionDetailFrameStaff : MonoBehaviour
 			Debug.Log("Locked");
 			
 		} else {
-			var special = specialImagePanel.GetComponent<SpecialImagePanel>();
-			special.Initialize(_metadata);
+			specialImagePanel.GetComponent<SpecialImagePanel>().Initialize(_metadata);
 		}
 	}
 	

@@ -43,8 +43,8 @@ public class CollectionDetailScreen : MonoBehaviour, IState
 		frameObject = GameObject.Instantiate(Resources.Load<GameObject>(path)) as GameObject;
 		var framet = frameObject.transform;
 		framet.parent = this.transform;
-		framet.localScale = Vector3.one * 1.0f;
-		framet.localPosition = Vector3.zero + new Vector3(0, 10, 0);
+		framet.localScale = Vector3.one;
+		framet.localPosition = new Vector3(0, 10, 0);
 		
 		return frameObject;
 	}
@@ -100,7 +100,6 @@ public class CollectionDetailScreen : MonoBehaviour, IState
 	
 	public void ScreenBack()
 	{
-		var screenRoot = Linker.Get<ScreenRoot>();
-		screenRoot.ChangeScreen("Collection");
+		Linker.Get<ScreenRoot>().ChangeScreen("Collection");
 	}
 }

@@ -50,8 +50,7 @@ public class CollectionGrid : MonoBehaviour
 	
 	GameObject GetItemPrefab(string type)
 	{
-		var path = "Collection/Collection Item " + type;
-		return Resources.Load<GameObject>(path);
+		return Resources.Load<GameObject>("Collection/Collection Item " + type);
 	}
 	
 	void Clear()

@@ -63,7 +63,6 @@ public class CollectionScreen : MonoBehaviour, IState
 	
 	public void ScreenBack()
 	{
-		var screenRoot = Linker.Get<ScreenRoot>();
-		screenRoot.ChangeScreen("Home");
+		Linker.Get<ScreenRoot>().ChangeScreen("Home");
 	}
 }

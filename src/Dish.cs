@@ -15,7 +15,7 @@ public class Dish : MonoBehaviour {
         set {
             _metadata = value;
             // The atlas name is the metadata asset's object name.
-            dishSprite.atlasName = (_metadata as Object).name;
+            dishSprite.atlasName = _metadata.name;
         }
     }
 

@@ -77,10 +77,9 @@ public class DishTable : MonoBehaviour {
   /// Lowest rank first. Every holder must hold a dish, and First throws when there are no holders.
   /// </summary>
   public DishHolder SelectLowRankDishHolder() {
-    var x = from h in _dishHolders
+    return (from h in _dishHolders
         orderby h.dish.cache.rank
-        select h;
-    return x.First();
+        select h).First();
   }
 
   public Dish Cook(DishHolder holder) {
@@ -133,8 +132,7 @@ public class DishTable : MonoBehaviour {
     // Throws when no holder holds this dish. The stand point is 0.2 below the holder.
     var dishHolder = _dishHolders.Where(h => h != null).First(h => h.dish == d);
 
-    var pos = dishHolder.transform.position;
-    return pos + new Vector3(0f, -0.2f, 0f);
+    return dishHolder.transform.position + new Vector3(0f, -0.2f, 0f);
   }
 
   IEnumerable<DishCache> ReadDishCaches() {

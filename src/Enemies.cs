@@ -43,8 +43,7 @@ public class Enemies : MonoBehaviour {
   }
 
   public void DiscoverAll() {
-    var m = Metadatas.GetMetadatas<EnemyMetadata>();
-    foreach (var metadata in m) {
+    foreach (var metadata in Metadatas.GetMetadatas<EnemyMetadata>()) {
       Discover(metadata);
     }
   }

@@ -17,8 +17,7 @@ public class EnemyAppealState : MonoBehaviour {
     item.cache.position = _enemy.transform.TransformPoint(new Vector3(0f, 0f, -5f));
     _enemy.shooter.onFinish += OnFinishShoot;
 
-    var s = item.transform;
-    s.position = _enemy.transform.TransformPoint(new Vector3(0f, 250f, -5f));
+    item.transform.position = _enemy.transform.TransformPoint(new Vector3(0f, 250f, -5f));
     Hopper hopper = _enemy.shooter.Shoot(item.gameObject, item.cache.position, 0.2f);
     hopper.duration = 1f;
     item.StateHopping();

@@ -192,8 +192,7 @@ public class FieldItemTreasureChest : FieldItem {
   }
 
   private void CreateTrash() {
-    HomeScreen homeScreen = Linker.Get<HomeScreen>();
-    AutoFieldItemShooter autoItemShooter = homeScreen.autoFieldItemShooter;
+    AutoFieldItemShooter autoItemShooter = Linker.Get<HomeScreen>().autoFieldItemShooter;
     FieldItemShooter shooter = autoItemShooter.fieldItemShooter;
     FieldItemGomi gomi = Linker.Get<FieldItems>().NewGomi(transform.parent, null);
     // Each piece lands on a random point of the first target area, with two bounces, bounciness

@@ -77,19 +77,17 @@ public class FieldItems : MonoBehaviour
 	
 	FieldItemCache CreateTreasureCache()
 	{
-		FieldItemMetadata meta = _treasureMetadata;
 		return new FieldItemCache
 		{
-			metadataName = meta.name
+			metadataName = _treasureMetadata.name
 		};
 	}
 
 	FieldItemCache CreateDailyBonusTreasureChestCache()
 	{
-		FieldItemMetadata meta = _dailyBonusMetadata;
 		return new FieldItemCache
 		{
-			metadataName = meta.name
+			metadataName = _dailyBonusMetadata.name
 		};
 	}
 	
@@ -190,10 +188,8 @@ public class FieldItems : MonoBehaviour
 		FieldItemTreasureChest item = null;
 		if (cache == null)
 		{
-			FieldItemCache _cache = CreateDailyBonusTreasureChestCache();
-			FieldItemTreasureChest _item = NewTreasureChest(parent, _cache);
-			AddFieldItemCache(_item);
-			item = _item;
+			item = NewTreasureChest(parent, CreateDailyBonusTreasureChestCache());
+			AddFieldItemCache(item);
 		}
 		else
 		{

@@ -24,7 +24,6 @@ public class FieldWaveModel : MonoBehaviour, IModel
     public void OnLoad(object source)
     {
         var dict = source as IDictionary;
-		var logoutFieldTimeRawData = dict["logout_field_time"];
-		logoutFieldTime = DateTimeSerializer.Deserialize(logoutFieldTimeRawData);
+		logoutFieldTime = DateTimeSerializer.Deserialize(dict["logout_field_time"]);
     }
 }

@@ -105,8 +105,6 @@ public class GomiBox : MonoBehaviour
 			Destroy(gomiList[i]);
 		}
 		
-		GameObject prefab = Resources.Load<GameObject>("Effects Clean Particular");
-		
 		gomiList.Clear();
 
 		Refresh();

@@ -31,8 +31,7 @@ public class AutoHashSerializable : IHashSerializable
 	public IDictionary ToHash()
 	{
 		var data = CreateHashSavableMembers();
-		var options = ToHashOption(data);
-		return options;
+		return ToHashOption(data);
 	}
 
 	protected virtual Hashtable ToHashOption(Hashtable table) { return table; }

@@ -270,8 +270,7 @@ public class Hero : Character, IAnimatable
 
 	public void RefreshSpeakable()
 	{
-		bool isActive = _heroModel.sensitivity >= Constants.Sensitivity.max;
-		sensitivityParticular.enabled = isActive;
+		sensitivityParticular.enabled = _heroModel.sensitivity >= Constants.Sensitivity.max;
 		blinkTweenColor.enabled = false;
 	}
 	

@@ -73,8 +73,7 @@ public class HeroAttack : MonoBehaviour
 		{
 			if (_startAttackDelayTimer != null)
 			{	
-				float current = _startAttackDelayTimer.current;
-				_startAttackDelayTimer.Restart(current + PLUS_ATTACK_DELAY);
+				_startAttackDelayTimer.Restart(_startAttackDelayTimer.current + PLUS_ATTACK_DELAY);
 			}
 		}
 
@@ -122,8 +121,7 @@ public class HeroAttack : MonoBehaviour
 		GameObject e = Effects.Create(new Lottery().ChooseOne(hitEffectNames));
 		e.transform.parent = _hero.transform.parent;
 		e.transform.localScale = Vector3.one;
-		Vector3 effectPosition = GetRandomPoint(enemy.sprite.collider.bounds);
-		e.transform.position = effectPosition;
+		e.transform.position = GetRandomPoint(enemy.sprite.collider.bounds);
 		
 		Audios.Play("SE Attack Kick");
 		

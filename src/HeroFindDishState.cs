@@ -87,9 +87,8 @@ public class HeroFindDishState : MonoBehaviour, IState {
         }
 
         if (_eatIntervalTimer.isZero) {
-            var result = _field.dishTable.Eat(_dish);
             // Eat returning false marks the dish empty; after that no further bites are taken.
-            _isDishEmpty = !result;
+            _isDishEmpty = !_field.dishTable.Eat(_dish);
             _eatIntervalTimer.Restart(_eatInterval);
             // Replays the eat animation and sound only once the previous one has finished.
             if (_hero.animator.isPlaying == false) {

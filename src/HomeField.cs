@@ -25,7 +25,7 @@ public class HomeField : MonoBehaviour {
     }
 
     void OnTouched (object sender, MovableAreaTouchedEventArgs args) {
-        var effect = Effects.Create("Touch Effect") as GameObject;
+        var effect = Effects.Create("Touch Effect");
         effect.transform.parent = transform;
         effect.transform.localScale = Vector3.one;
         effect.transform.position = args.targetPosition;
@@ -39,7 +39,7 @@ public class HomeField : MonoBehaviour {
 
     public Vector3 SelectEnemySpawnPoint () {
         // Picks one spawn area uniformly; an empty array throws.
-        var index = Random.Range(0, enemySpawnAreas.Length - 0);
+        var index = Random.Range(0, enemySpawnAreas.Length);
         return enemySpawnAreas[index].GetRandomPoint();
     }
 

@@ -41,7 +41,7 @@ public class HomeFieldManager : MonoBehaviour {
 
         fieldInstance.transform.parent = this.transform;
         // Placed 10 units back on z relative to this object.
-        fieldInstance.transform.localPosition = Vector3.zero + new Vector3(0, 0, 10);
+        fieldInstance.transform.localPosition = new Vector3(0, 0, 10);
         fieldInstance.transform.localScale = Vector3.one;
 
         _field = fieldInstance.GetComponent<HomeField>();

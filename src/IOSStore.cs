@@ -1,9 +1,6 @@
 using UnityEngine;
 
 public class IOSStore : MonoBehaviour, IStore {
-	public IOSStore() {
-	}
-
 	public bool ready {
 		get { return false; }
 	}

@@ -4,11 +4,6 @@ public class LevelUpManager : MonoBehaviour
 {
 	static HeroModel _heroModel;
 	
-	public LevelUpManager ()
-	{
-		
-	}
-	
 	static HeroModel heroModel
 	{
 		get {

@@ -9,10 +9,6 @@ public class LevelupPopup : MonoBehaviour
 	public int depth;
 	public iTween.EaseType moveEase;
 	
-	public LevelupPopup ()
-	{
-	}
-	
 	/// <summary>
 	/// Plays the sounds, then drops each label 100 units into place, moveDelay apart. Three labels
 	/// start at 0, 0.1 and 0.2 s.

@@ -4,8 +4,6 @@ public class LocalPushNotification : MonoBehaviour
 {	
 	public class LogOnlyNotification : INotification
 	{
-		public LogOnlyNotification() {}
-		
 		public void Schedule(int delaySeconds, string message, bool sound)
 		{
 			if (Debug.isDebugBuild)
@@ -27,20 +25,17 @@ public class LocalPushNotification : MonoBehaviour
 	{
 		public IOSNotification()
 		{
-			var native = IOSNative.instance;
-			native.Init();
+			IOSNative.instance.Init();
 		}
 		
 		public void Schedule(int delaySeconds, string message, bool sound)
 		{
-			var controller = IOSNotificationController.instance;
-			controller.ScheduleNotification(delaySeconds, message, sound);
+			IOSNotificationController.instance.ScheduleNotification(delaySeconds, message, sound);
 		}
 		
 		public void CancelAll()
 		{
-			var controller = IOSNotificationController.instance;
-			controller.CancelNotifications();
+			IOSNotificationController.instance.CancelNotifications();
 		}
 	}
 	

@@ -12,8 +12,6 @@ public class LockedModel : MonoBehaviour, IModel
 {
 	List<string> unlocked = new List<string>();
 	
-	public LockedModel() {}
-	
 	/// <summary>
 	/// Adding a key twice is a no-op, so the saved list holds each key once.
 	/// </summary>

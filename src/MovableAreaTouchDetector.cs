@@ -4,11 +4,6 @@ using System;
 
 public class MovableAreaTouchDetector : MonoBehaviour
 {
-	public MovableAreaTouchDetector ()
-	{
-	
-	}
-	
 	public event EventHandler<MovableAreaTouchedEventArgs> touched;
 	protected virtual void OnTouched (MovableAreaTouchedEventArgs e)
 	{

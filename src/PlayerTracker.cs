@@ -13,9 +13,6 @@ public class PlayerTracker : MonoBehaviour {
 
 	private class DummyClient : Client {
 
-		public DummyClient() {
-		}
-
 		public override void TrackView(string name) {
 			Debug.Log("dummy track view: " + name);
 		}

@@ -47,16 +47,12 @@ public class ScreenChangeButton : MonoBehaviour
 	private static void Add(ScreenChangeButton screenChangeButton)
 	{
 		if (list.Contains(screenChangeButton)) { return; }
-		if (Debug.isDebugBuild) {
-		}
 		list.Add(screenChangeButton);
 	}
 
 	private static void Remove(ScreenChangeButton screenChangeButton)
 	{
 		if (!list.Contains(screenChangeButton)) { return; }
-		if (Debug.isDebugBuild) { 
-		}
 		list.Remove(screenChangeButton);
 	}
 

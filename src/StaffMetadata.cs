@@ -17,7 +17,6 @@ public class StaffMetadata : CharacterMetadata, ILocalizable
     /// </summary>
     public bool TryUnlockSpecialImage()
     {
-        var heroModel = Models.Get<HeroModel>();
         var lockedModel = Models.Get<LockedModel>();
         if (isLockedSpecialImage && IsUnlockable())
         {

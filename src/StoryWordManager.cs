@@ -171,7 +171,7 @@ public class StoryWordManager : MonoBehaviour {
 
 		int linePos = 0;
 		foreach (Line l in lines) {
-			l.Reposition((float)linePos);
+			l.Reposition(linePos);
 			linePos -= l.MaxHeight;
 		}
 	}

@@ -47,9 +47,7 @@ public class TutorialManager : MonoBehaviour
 				
 		// The lowest id at or above the requested one that is not done, so ids may have gaps (1,
 		// 10, 15, 20...).
-		var next = phases.OrderBy(p => p.id).Where(p => p.id >= id).Where(p => !model.IsDone(p.id)).FirstOrDefault();
-		
-		return next;
+		return phases.OrderBy(p => p.id).Where(p => p.id >= id).Where(p => !model.IsDone(p.id)).FirstOrDefault();
 	}
 	
 	void GoToPhase (int id)

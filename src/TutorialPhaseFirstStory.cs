@@ -24,7 +24,7 @@ public class TutorialPhaseFirstStory : MonoBehaviour, IState, ITutorialPhase
 	public void OnEnter (Hashtable parameters)
 	{				
 		// skip_selection is passed to the Story screen as a parameter.
-		var state = Linker.Get<ScreenRoot>().TryChangeScreen("Story", new Hashtable() { {"skip_selection", true} });
+		Linker.Get<ScreenRoot>().TryChangeScreen("Story", new Hashtable() { {"skip_selection", true} });
 		
 		var screenRoot = Linker.Get<ScreenRoot>();
 		screenRoot.stateManager.stateChanged += OnStateChanged;

@@ -11,8 +11,7 @@ public class UnityAdsNetwork : MonoBehaviour {
 
 	public Settings currentSettings {
 		get {
-			var appSettings = androidSettings;
-			return appSettings;
+			return androidSettings;
 		}
 	}
 

@@ -10,10 +10,6 @@ public class ZucksTest : MonoBehaviour {
     [SerializeField]
     private ZucksBanner[] banners;
 
-    private static EventHandler uc;
-    private static EventHandler ud;
-    private static EventHandler ue;
-
     private void Start () {
 
         // These anonymous handlers only log, and they cannot be removed later.

@@ -13,7 +13,7 @@ namespace Story
     {
         void Start()
         {
-            var stories = new Stories();
+            new Stories();
         }
     }
 

@@ -53,7 +53,7 @@ namespace Story
 
             // Each replay round lowers the threshold by one level. Example: index 2 with
             // roundCount 3 needs level above 13.
-            return model.level > (index * 8) - (1 * model.roundCount);
+            return model.level > (index * 8) - model.roundCount;
         }
 
         public void OnClick()
