@@ -82,7 +82,7 @@ public class EnemyManager : MonoBehaviour {
 
   public void AddEnemyByLeaveTime() {
 
-    // Worked number: with 95 seconds away and a 30 second interval, Floor(95 / 30) gives 3
+    // For example, with 95 seconds away and a 30 second interval, Floor(95 / 30) gives 3
     // enemies.
     TimeSpan timeSpan = DateTime.UtcNow - _waveModel.logoutFieldTime;
     int enemyCount = (int)Math.Floor(timeSpan.TotalSeconds / intervalSpawnEnemy);

@@ -29,10 +29,10 @@ public class TutorialModel : MonoBehaviour, IModel
 	}
 	
 	/// <summary>
-	/// Any step of 10000 or more counts as finished with the tutorial.
+	/// Any step from TutorialPhaseCompleted.ID (10000) on counts as finished with the tutorial.
 	/// </summary>
 	public bool IsInTutorial {
-		get { return current < 10000; }
+		get { return current < TutorialPhaseCompleted.ID; }
 	}
 	
 	[SerializeField]

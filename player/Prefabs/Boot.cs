@@ -4,8 +4,8 @@ using UnityEngine;
 /// <summary>
 /// The prefabs the code loads by Resources path, each the plainest tree its lookups need. This
 /// file holds the start's: the menu, the sounds, the characters' atlases.
-/// Later issues add their prefabs in their own files (Prefabs/Home.cs, Story.cs...) as parts of
-/// this class, through the Register hooks below.
+/// The other parts' prefabs are in their own files (Prefabs/Home.cs, Story.cs...), parts of this
+/// class, through the Register hooks below.
 /// </summary>
 public static partial class Prefabs
 {
@@ -46,7 +46,7 @@ public static partial class Prefabs
 		RegisterDebug();
 	}
 
-	// Each later issue's own prefabs (fields, characters, dialogs, effects...), in its own file.
+	// Each part's own prefabs (fields, characters, dialogs, effects...), in its own file.
 	static partial void RegisterHome ();
 	static partial void RegisterStory ();
 	static partial void RegisterCollection ();

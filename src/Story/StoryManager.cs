@@ -98,7 +98,7 @@ namespace Story
             if (skipSelection) {
                 // Wraps every 15 levels: level 1 plays entry 0, level 16 entry 0 again. Assumes
                 // the file holds at least 15 stories.
-                var index = (Level-1) % 15;
+                var index = (Level-1) % Constants.Level.roundLevels;
                 GotoPlayer(data.list[index]);
             }
         }

@@ -6,7 +6,7 @@ using System.Linq;
 
 namespace UnityEngine
 {
-	/// <summary>Not a Unity API: the start's handle on the stand-in. See notes/ENGINE_API.md.</summary>
+	/// <summary>Not a Unity API: the start's handle on the stand-in.</summary>
 	public static class Engine
 	{
 		public static float step = 1f / 30f;
