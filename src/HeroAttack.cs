@@ -93,7 +93,7 @@ public class HeroAttack : MonoBehaviour
 	{
 		foreach (IChasable c in _chasableProvider.ReadChasables())
 		{
-			// check TransformChasable
+			// check TransformNearPointChasable
 			if (!(c is TransformNearPointChasable)) continue;
 			TransformNearPointChasable tc = c as TransformNearPointChasable;
 			Enemy enemy = tc.targetTransform.GetComponent<Enemy>();

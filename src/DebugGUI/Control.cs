@@ -55,19 +55,19 @@ namespace DebugGUI {
 
 	public class LabelField : Control {
 		string _label;
-		Func<string> _label2;
+		Func<string> _value;
 
-		public LabelField(string label, string label2) : this(label, () => label2) {
+		public LabelField(string label, string value) : this(label, () => value) {
 		}
-		public LabelField(string label, Func<string> label2) {
+		public LabelField(string label, Func<string> value) {
 			_label = label;
-			_label2 = label2;
+			_value = value;
 		}
 
 		public override void Draw() {
 			GUILayout.BeginHorizontal();
 			GUILayout.Label(_label);
-			GUILayout.Label(_label2());
+			GUILayout.Label(_value());
 			GUILayout.EndHorizontal();
 		}
 	}
